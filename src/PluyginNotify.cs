@@ -1,5 +1,5 @@
 using UnityEngine;
-using RENNEZA_COMMON;
+using DRARITECGLOBAL_COMMON;
 using UnityEngine.SocialPlatforms;
 using JsonFx.Json;
 
@@ -219,9 +219,9 @@ public class PluyginNotify : MonoBehaviour
                 {
                     int count = Singleton<DataManager>.instance.GetIntData("Save_Coin");
                     if (PluyginNotify.instance.payType == PAY_TYPE.BUY_COINS_RIGHT_3)
-                        count += RENNEZA_COMMON.Common.MONEY_RIGHT;
+                        count += DRARITECGLOBAL_COMMON.Common.MONEY_RIGHT;
                     else if(PluyginNotify.instance.payType == PAY_TYPE.BUY_COINS_LEFT_3)
-                        count += RENNEZA_COMMON.Common.MONEY_LEFT;
+                        count += DRARITECGLOBAL_COMMON.Common.MONEY_LEFT;
                     Singleton<DataManager>.instance.SetIntData("Save_Coin", count);
                     Singleton<CommandManager>.instance.Excute(UILobbyPanel.LobbyPanelUpdate);
                 }

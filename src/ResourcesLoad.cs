@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections;
 
-using RENNEZA_COMMON;
+using DRARITECGLOBAL_COMMON;
 using Random = UnityEngine.Random;
 
 public sealed class ResourcesLoad : MonoBehaviour
@@ -64,7 +64,7 @@ public sealed class ResourcesLoad : MonoBehaviour
 		SetAddComponentResource(customTimeObj, "CustomTimeManager");
         SetAddComponentResource(phsy2DObj, "Physics2DManager");
 
-		if(Singleton<DataManager>.instance.GETGameMode != RENNEZA_COMMON.GameMode.Infinity )
+		if(Singleton<DataManager>.instance.GETGameMode != DRARITECGLOBAL_COMMON.GameMode.Infinity )
         {
 		    SetAddComponentResource(new GameObject("LockOnEffectInfo"), "LockOnEffectInfo");
 		    SetAddComponentResource(new GameObject("MapManager"), "MapManager");
@@ -79,7 +79,7 @@ public sealed class ResourcesLoad : MonoBehaviour
 
         switch (Singleton<DataManager>.instance.GETGameMode)
         {
-            case RENNEZA_COMMON.GameMode.Normal:
+            case DRARITECGLOBAL_COMMON.GameMode.Normal:
             default:
                 {
                     SetPrefabResource(PublicResourcesPath.PUBLICGroupPath + "BARRICADEGroup");
@@ -87,7 +87,7 @@ public sealed class ResourcesLoad : MonoBehaviour
                 }
 		        break;
 			
-            case RENNEZA_COMMON.GameMode.Infinity:
+            case DRARITECGLOBAL_COMMON.GameMode.Infinity:
                 {
                     SetPrefabResource(PublicResourcesPath.PUBLICManagerPath + "InfinityManager");
                 }

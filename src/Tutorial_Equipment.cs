@@ -183,6 +183,8 @@ public class Tutorial_Equipment : MonoBehaviour
         {
             return;
         }
+        if (GetTutorialStepType() == TutorialStepTypes.None)
+            SetTutorialStepType(TutorialStepTypes.Armor_Buy);
         #region 点击购买
         // The type is read from storage on every check, so a type saved in the branch just taken
         // is seen by the recursive call.
@@ -621,6 +623,7 @@ public class Tutorial_Equipment : MonoBehaviour
         else if (GetTutorialStep() == TutorialSteps.Treasure_5)
         {
             SetTutorialStep(TutorialSteps.None);
+            Singleton<DataManager>.instance.SaveData(DRARITECGLOBAL_COMMON.TutorialKey.TutorialAllClear, 1);
         }
     }
     #region 战斗内新手引导

@@ -1,6 +1,6 @@
 using System.Collections;
 using UnityEngine;
-using RENNEZA_COMMON;
+using DRARITECGLOBAL_COMMON;
 using System.Collections.Generic;
 
 /// <summary>

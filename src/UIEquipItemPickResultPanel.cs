@@ -1,5 +1,5 @@
 using UnityEngine;
-using RENNEZA_COMMON;
+using DRARITECGLOBAL_COMMON;
 
 /// <summary>
 /// Reveal of a drawn item: the box shakes, opens, then shows the item, with an extra level-up

@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using RENNEZA_COMMON;
+using DRARITECGLOBAL_COMMON;
 
 ///大厅command
 public class LobbyPanelUpdateCommand : Command
@@ -317,7 +317,7 @@ public class UILobbyPanel : UIPanelBase
 		{
 			info = Singleton<DataManager>.instance.GetEquipItemInfo(l[i],1);
 			string equipname = Singleton<DataManager>.instance.GetEquipItemName(l[i]);
-			int level = Singleton<DataManager>.instance.GetIntData(string.Format(RENNEZA_COMMON.DataKey.Level,equipname));
+			int level = Singleton<DataManager>.instance.GetIntData(string.Format(DRARITECGLOBAL_COMMON.DataKey.Level,equipname));
 			
 			// current is the highest quality (miValue[16]) among owned items; the result is the
 			// item one quality higher, or -1 if none.

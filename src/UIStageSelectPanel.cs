@@ -1,7 +1,7 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using RENNEZA_COMMON;
+using DRARITECGLOBAL_COMMON;
 
 public class UIStageSelectPanel : UIPanelBase
 {
@@ -34,7 +34,7 @@ public class UIStageSelectPanel : UIPanelBase
     private Vector3 m_TargetPos = Vector3.zero;
     private int m_SelectChapter = 0;
 
-    private RENNEZA_COMMON.StageInfo m_StageInfo;
+    private DRARITECGLOBAL_COMMON.StageInfo m_StageInfo;
 
     private int m_beforeStage = 0;
     private int currentSelectChapter = 0;
@@ -50,7 +50,7 @@ public class UIStageSelectPanel : UIPanelBase
 
     //装备id
     private int equip_id = -1;
-    RENNEZA_COMMON.equipitemType equip_type;
+    DRARITECGLOBAL_COMMON.equipitemType equip_type;
 
     //3件装备套装
     private List<int> equip_IDs = new List<int>() { 4010004, 5000002, 6000008 };
@@ -536,7 +536,7 @@ public class UIStageSelectPanel : UIPanelBase
         {
             if (weapon_ID != -1)
             {
-                equip_type = RENNEZA_COMMON.equipitemType.Weapon;
+                equip_type = DRARITECGLOBAL_COMMON.equipitemType.Weapon;
                 return weapon_ID;
             }
             else
@@ -546,7 +546,7 @@ public class UIStageSelectPanel : UIPanelBase
         {
             if (armor_ID != -1)
             {
-                equip_type = RENNEZA_COMMON.equipitemType.Armor;
+                equip_type = DRARITECGLOBAL_COMMON.equipitemType.Armor;
                 return armor_ID;
             }
             else
@@ -557,7 +557,7 @@ public class UIStageSelectPanel : UIPanelBase
         {
             if (talisman_ID != -1)
             {
-                equip_type = RENNEZA_COMMON.equipitemType.Treasure;
+                equip_type = DRARITECGLOBAL_COMMON.equipitemType.Treasure;
                 return talisman_ID;
             }
             else
@@ -897,15 +897,15 @@ public class UIStageSelectPanel : UIPanelBase
                     equip_info.miValue[(int)equipIteminfomation.LevelMaxUpCost] = 1;
                     if (i == 0)
                     {
-                        Singleton<EquipItemManager>.instance.EquipItem(RENNEZA_COMMON.equipitemType.Weapon, equip_info);
+                        Singleton<EquipItemManager>.instance.EquipItem(DRARITECGLOBAL_COMMON.equipitemType.Weapon, equip_info);
                     }
                     else if (i == 1)
                     {
-                        Singleton<EquipItemManager>.instance.EquipItem(RENNEZA_COMMON.equipitemType.Armor, equip_info);
+                        Singleton<EquipItemManager>.instance.EquipItem(DRARITECGLOBAL_COMMON.equipitemType.Armor, equip_info);
                     }
                     else if (i == 2)
                     {
-                        Singleton<EquipItemManager>.instance.EquipItem(RENNEZA_COMMON.equipitemType.Treasure, equip_info);
+                        Singleton<EquipItemManager>.instance.EquipItem(DRARITECGLOBAL_COMMON.equipitemType.Treasure, equip_info);
                     }
                 }
             }

@@ -1,0 +1,8 @@
+namespace DRARITECGLOBAL_COMMON
+{
+	public enum GameMode
+	{
+		Normal,
+		Infinity,
+	}
+}

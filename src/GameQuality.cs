@@ -1,0 +1,8 @@
+namespace DRARITECGLOBAL_COMMON
+{
+	public enum GameQuality
+	{
+		Low,
+		High,
+	}
+}

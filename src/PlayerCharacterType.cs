@@ -1,0 +1,11 @@
+namespace DRARITECGLOBAL_COMMON
+{
+	public enum PlayerCharacterType
+	{
+		None,
+		joun,
+		kuwan,
+		jangbi,
+		Dong,
+	}
+}

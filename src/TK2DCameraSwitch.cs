@@ -1,0 +1,8 @@
+namespace DRARITECGLOBAL_COMMON
+{
+	public enum TK2DCameraSwitch
+	{
+		OFF,
+		ON,
+	}
+}

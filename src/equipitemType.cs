@@ -1,0 +1,9 @@
+namespace DRARITECGLOBAL_COMMON
+{
+	public enum equipitemType
+	{
+		Weapon,
+		Armor,
+		Treasure,
+	}
+}

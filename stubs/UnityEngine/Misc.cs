@@ -1,0 +1,119 @@
+// Stand-in for the rest of the engine the game touches: Debug (to the console), PlayerPrefs (in
+// memory), AudioSource/AudioClip (volume and play state, no sound), Shader, Material, Collider,
+// BoxCollider and the serialization attributes.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public static class Debug
+	{
+		public static void Log(object message)
+		{
+			Console.WriteLine(message == null ? "Null" : message.ToString());
+		}
+
+		public static void LogWarning(object message)
+		{
+			Log("Warning: " + message);
+		}
+
+		public static void LogError(object message)
+		{
+			Log("Error: " + message);
+		}
+
+		public static void LogException(Exception exception)
+		{
+			List<string> lines = new List<string>();
+			foreach (string line in exception.ToString().Split(Environment.NewLine))
+			{
+				if (!line.Contains(" System.Reflection.") && !line.Contains(" System.RuntimeMethodHandle.")) lines.Add(line.Trim());
+			}
+			Log("Exception: " + string.Join(" | ", lines));
+		}
+	}
+
+	public static class PlayerPrefs
+	{
+		static Dictionary<string, object> s_Values = new Dictionary<string, object>();
+
+		public static int GetInt(string key, int defaultValue = 0)
+		{
+			return s_Values.TryGetValue(key, out object value) && value is int found ? found : defaultValue;
+		}
+
+		public static float GetFloat(string key, float defaultValue = 0f)
+		{
+			return s_Values.TryGetValue(key, out object value) && value is float found ? found : defaultValue;
+		}
+
+		public static string GetString(string key, string defaultValue = "")
+		{
+			return s_Values.TryGetValue(key, out object value) && value is string found ? found : defaultValue;
+		}
+
+		public static void SetInt(string key, int value) { s_Values[key] = value; }
+		public static void SetFloat(string key, float value) { s_Values[key] = value; }
+		public static void SetString(string key, string value) { s_Values[key] = value; }
+		public static bool HasKey(string key) { return s_Values.ContainsKey(key); }
+		public static void DeleteKey(string key) { s_Values.Remove(key); }
+		public static void DeleteAll() { s_Values.Clear(); }
+		public static void Save() { }
+	}
+
+	public class AudioClip : Object
+	{
+	}
+
+	public class AudioSource : Behaviour
+	{
+		public float volume = 1f;
+		public AudioClip clip;
+		public bool loop;
+
+		public bool isPlaying { get; private set; }
+
+		public void Play()
+		{
+			isPlaying = true;
+		}
+
+		public void Stop()
+		{
+			isPlaying = false;
+		}
+	}
+
+	public class Shader : Object
+	{
+	}
+
+	public class Material : Object
+	{
+		public Shader shader;
+	}
+
+	public class Collider : Component
+	{
+		public bool enabled = true;
+	}
+
+	public class BoxCollider : Collider
+	{
+	}
+
+	[AttributeUsage(AttributeTargets.Field)]
+	public sealed class SerializeField : Attribute
+	{
+	}
+
+	[AttributeUsage(AttributeTargets.Field)]
+	public sealed class HideInInspector : Attribute
+	{
+	}
+}
+
+namespace UnityEngine.SocialPlatforms
+{
+}

@@ -1,0 +1,282 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+using DRARITECGLOBAL_COMMON;
+
+public class BattleTests
+{
+	const string Screen = "UIRoot/UICamera/";
+	const string Buttons = Screen + "UIMainGamePanel/Button/";
+
+	static DataManager Data
+	{
+		get { return Singleton<DataManager>.instance; }
+	}
+
+	[Fact]
+	public void StageStartLoadsEachCharacterWithItsWeaponSkinAndPlaysInEachMode()
+	{
+		string[] names = { "Joun", "Kuwanwoo", "Jangbi" };
+		int[] weapons = { 4010001, 4020001, 4030001 };
+		PlayerCharacterType[] characters = { PlayerCharacterType.joun, PlayerCharacterType.kuwan, PlayerCharacterType.jangbi };
+		for (int i = 0; i < characters.Length; i++)
+		{
+			foreach (GameMode mode in new[] { GameMode.Normal, GameMode.Infinity })
+			{
+				World.Reset();
+				Singleton<PlayerAccountManager>.instance.selectChar = characters[i];
+				EquipItemInfo weapon = Data.GetEquipItemInfo(weapons[i]);
+				Singleton<EquipItemManager>.instance.EquipItem(equipitemType.Weapon, weapon);
+				Data.Chapter = 1;
+				Data.Stage = 1;
+				Data.GETGameMode = mode;
+				Immortal<UIStateManager>.instance.ChangeState(UIStateManager.UI_STATE.STATE_MAINGAME);
+				World.Run(5);
+
+				Assert.Equal(UI_PANEL.MAINGAME_PANEL, Immortal<UIManager>.instance.curPanel);
+				Assert.Null(World.Find("ResourcesLoad"));
+				Assert.Equal(mode == GameMode.Normal, World.Find("MapManager") != null);
+				Assert.Equal(mode == GameMode.Infinity, World.Find("InfinityManager") != null);
+
+				GameObject pc = World.Find("PCGroup/" + names[i]);
+				PCBehavior player = Immortal<InGamePlayManager>.instance.GetPlayer;
+				Assert.Same(pc, player.gameObject);
+				Assert.Equal(player.GroundPosition, player.GETPCOriginalPos);
+
+				tk2dSprite weaponSprite = World.Find("PCGroup/" + names[i] + "/" + names[i] + "Weapon").GetComponent<tk2dSprite>();
+				tk2dSpriteCollectionData skin = World.Find(names[i] + weapon.name + "_80size").GetComponent<tk2dSpriteCollectionData>();
+				Assert.Same(skin.materialInsts, weaponSprite.Collection.materialInsts);
+			}
+		}
+	}
+
+	[Fact]
+	public void PaidLevelMaxAndBackToGameReachTheCharacter()
+	{
+		World.Reset();
+		PCBehavior player = new GameObject("Joun").AddComponent<PCBehavior>();
+		PluyginNotify notify = PluyginNotify.instance;
+		HostActivity.Current.PayAnswersPaid = true;
+
+		notify.payType = PluyginNotify.PAY_TYPE.LEVEL_MAX;
+		notify.target = player;
+		Singleton<Platform>.instance.smsPay("一键满级", "一键满级", string.Empty, string.Empty);
+		World.Run(0.1f);
+		Assert.Equal(30, Singleton<PlayerAccountManager>.instance.CharacterLevel);
+
+		Time.timeScale = 0;
+		notify.payType = PluyginNotify.PAY_TYPE.BACK_TO_GAME;
+		player.PayResult(false);
+		Assert.Equal(0, Time.timeScale);
+		player.PayResult(true);
+		Assert.Equal(1, Time.timeScale);
+	}
+
+	static GameObject Build(string path)
+	{
+		Transform parent = null;
+		foreach (string name in path.Split('/'))
+		{
+			Transform child = parent != null ? parent.Find(name) : null;
+			if (child == null)
+			{
+				GameObject root = parent == null ? World.Find(name) : null;
+				child = root != null ? root.transform : new GameObject(name).transform;
+				if (parent != null)
+					child.parent = parent;
+			}
+			parent = child;
+		}
+		return parent.gameObject;
+	}
+
+	static void ShadeWithLabels()
+	{
+		GameObject shade = Resources.Load(NGUIResourcesPath.NGUIPanelPath + "UIPanel_PayShade") as GameObject;
+		new GameObject("Label").transform.parent = shade.transform;
+		new GameObject("Label_text").transform.parent = shade.transform;
+	}
+
+	[Fact]
+	public void NewPlayersLobbyGuidesTheArmorButtonAndATapOnTheCloneRunsIt()
+	{
+		World.Reset();
+		Singleton<Platform>.instance.tutorial = true;
+		ShadeWithLabels();
+		Immortal<UIStateManager>.instance.ChangeState(UIStateManager.UI_STATE.STATE_LOBBY);
+		GameObject armor = World.Find(Screen + "UILobbyPanel/mLobbyInfo/equipButtons1");
+		armor.name = "Armor";
+		armor.transform.parent = Build(Screen + "UILobbyPanel/PlayerInfo/CharacterInfo/Button").transform;
+		Build("Table/LobbyEquipBar/NoBuy/Buy").AddComponent<UIEventListener>().onClick = go => { };
+		World.Run(0.5f);
+
+		Assert.Equal(1, Data.GetIntData(DataKey.TutorialStepType));
+		Assert.Equal(Tutorial_Equipment.TutorialSteps.Armor_1, Tutorial_Equipment.GetTutorialStep());
+		GameObject clone = Tutorial_Equipment.btn;
+		Assert.NotSame(armor, clone);
+		Assert.Same(Tutorial_Equipment.background.transform, clone.transform.parent);
+		Assert.Same(Tutorial_Equipment.background.gameObject, World.Find(Screen + "UIPanel_PayShade"));
+		Assert.True(clone.GetComponentInChildren<UISpriteAnimation>().isRealTIme);
+
+		clone.SendMessage("OnClick");
+		World.Run(0.1f);
+		Assert.Equal("EquiTitle_armor", World.Find(Screen + "UILobbyPanel/mLobbyRank/m_EquipListSprite").GetComponent<UISprite>().spriteName);
+		Assert.True(clone == null);
+		Assert.Equal(Tutorial_Equipment.TutorialSteps.Armor_2, Tutorial_Equipment.GetTutorialStep());
+		Assert.Equal("Buy(Clone)", Tutorial_Equipment.btn.name);
+	}
+
+	[Fact]
+	public void LobbyGuideGoesThroughEveryStepInOrderAndEndsTheTutorial()
+	{
+		World.Reset();
+		Singleton<Platform>.instance.tutorial = true;
+		ShadeWithLabels();
+		UIManager ui = Immortal<UIManager>.instance;
+		ui.curPanel = UI_PANEL.Lobby_PANEL;
+		List<string> tapped = new List<string>();
+		string bar = "UILobbyPanel/ListView/ListBG/EquipList/Table/LobbyEquipBar/", info = "UILobbyPanel/PlayerInfo/CharacterInfo/Button/";
+		string[] paths = {
+			info + "Armor", info + "Weapon", info + "Treasure", "UILobbyPanel/PlayerInfo/OhterInfo/Button/Start",
+			bar + "NoBuy/Buy", bar + "Button/EquipButton", bar + "Button/Bar", bar + "Sprite/icon",
+			"UIPopUpPanel/TweenScaleRoot/Button/Ok", "UICharacterLevelUpPanel/Window/Button/OK",
+			"UIEquipInfoPanel/TweenScaleRoot/Button/strengthen", "UIEquipInfoPanel/TweenScaleRoot/Button/BaseExit",
+			"UICardInfoPanel/TweenScaleRoot/Button/strengthen", "UICardInfoPanel/TweenScaleRoot/Button/BaseExit",
+			"UIStageSelectPanel/Button/GameStart", "UIStageSelectPanel/Button/MainButton" };
+		foreach (string path in paths)
+		{
+			Build(path).AddComponent<UIEventListener>().onClick = go =>
+			{
+				tapped.Add(go.name);
+				if (go.name == "Start")
+					ui.curPanel = UI_PANEL.STAGESELECT_PANEL;
+				else if (go.name == "MainButton")
+					ui.curPanel = UI_PANEL.Lobby_PANEL;
+			};
+		}
+
+		List<string> steps = new List<string>();
+		Tutorial_Equipment.NextStep();
+		for (int i = 0; i < 40 && Data.GetIntData(TutorialKey.TutorialAllClear) == 0; i++)
+		{
+			if (Tutorial_Equipment.btn == null)
+			{
+				steps.Add("reopen");
+				Tutorial_Equipment.NextStep();
+				continue;
+			}
+			steps.Add(Tutorial_Equipment.GetTutorialStepType() + " " + Tutorial_Equipment.GetTutorialStep());
+			Tutorial_Equipment.btn.SendMessage("OnClick");
+			World.Run(0.1f);
+		}
+
+		Assert.Equal(new[] {
+			"Armor_Buy Armor_1", "Armor_Buy Armor_2", "Armor_Buy Armor_3", "Armor_Equip Armor_4",
+			"Armor_Strengthen Armor_6", "Armor_Strengthen Armor_7", "Armor_Strengthen Armor_8", "Armor_Start Armor_10",
+			"Armor_Start Armor_11", "Armor_Start Armor_12", "reopen", "Weapon_Strengthen Armor_13",
+			"Weapon_Strengthen Weapon_1", "Weapon_Strengthen Weapon_2", "Weapon_Strengthen Weapon_3",
+			"Weapon_Strengthen Weapon_4", "Weapon_Start Weapon_5", "Weapon_Start Weapon_6", "Weapon_Start Weapon_7",
+			"reopen", "Treasure_Strengthen Weapon_8", "reopen", "Treasure_Strengthen Treasure_1",
+			"Treasure_Strengthen Treasure_2", "Treasure_Strengthen Treasure_3", "Treasure_Strengthen Treasure_4",
+			"End Treasure_5" }, steps);
+		Assert.Equal(new[] { "Armor", "Buy", "Ok", "EquipButton", "Bar", "strengthen", "OK", "BaseExit", "Start", "GameStart" }, tapped.GetRange(0, 10));
+		Assert.Equal(1, Data.GetIntData(TutorialKey.TutorialAllClear));
+		Assert.Equal((int)Tutorial_Equipment.TutorialStepTypes.End, Data.GetIntData(DataKey.TutorialStepType));
+	}
+
+	static void MainGamePanelButtons()
+	{
+		foreach (string button in new[] { "AttackButton", "JumpButton", "SkillButton", "SuperButton" })
+			Build(Buttons + button).AddComponent<UIButton>();
+		Build(Screen + "UIMainGamePanel/HelpText").AddComponent<UILabel>();
+	}
+
+	static void TapScreen()
+	{
+		Input.SetMouseButtonDown(0, true);
+		World.Run(0.1f);
+	}
+
+	static bool Enabled(string button)
+	{
+		return World.Find(Buttons + button).GetComponent<UIButton>().isEnabled;
+	}
+
+	[Fact]
+	public void TutorialGameWeakPointHintPausesPlayUntilATap()
+	{
+		World.Reset();
+		Singleton<Platform>.instance.tutorial = true;
+		Immortal<UIStateManager>.instance.ChangeState(UIStateManager.UI_STATE.STATE_MAINGAME);
+		World.Run(5);
+		MainGamePanelButtons();
+
+		Tutorial_Equipment.DTankTutorialStep = Tutorial_Equipment.DTankTutorialSteps.HitPointText1;
+		Tutorial_Equipment.DTankTutorialNext();
+		World.Run(0.5f);
+		Assert.Equal(0, Time.timeScale);
+		Assert.False(Enabled("AttackButton"));
+		Assert.StartsWith("每个BOSS都有它的弱点", World.Find(Screen + "UIMainGamePanel/HelpText").GetComponent<UILabel>().text);
+
+		TapScreen();
+		Assert.Equal(1, Time.timeScale);
+		Assert.True(Enabled("SuperButton"));
+		Assert.Null(World.Find(Screen + "UIMainGamePanel/HelpText"));
+		Assert.Equal(Tutorial_Equipment.DTankTutorialSteps.HitPointText3, Tutorial_Equipment.DTankTutorialStep);
+	}
+
+	[Fact]
+	public void HitPointAndFireHintsStepOnTapsAndTheCardHintShowsOnce()
+	{
+		World.Reset();
+		MainGamePanelButtons();
+		new GameObject("InGameTutorialGo").AddComponent<InGameTutorialStates>();
+
+		Tutorial_Equipment.DTankTutorialStep = Tutorial_Equipment.DTankTutorialSteps.HitPoint1;
+		Tutorial_Equipment.DTankTutorialNext();
+		TapScreen();
+		TapScreen();
+		TapScreen();
+		Assert.Equal(Tutorial_Equipment.DTankTutorialSteps.HitPoint8, Tutorial_Equipment.DTankTutorialStep);
+		Assert.Equal(0, Time.timeScale);
+		Assert.True(Enabled("AttackButton"));
+		Assert.False(Enabled("JumpButton"));
+		Assert.NotNull(World.Find(Buttons + "AttackButton/Finger(Clone)"));
+		TapScreen();
+		Assert.Equal(Tutorial_Equipment.DTankTutorialSteps.HitPoint8, Tutorial_Equipment.DTankTutorialStep);
+		Tutorial_Equipment.DTankTutorialNext();
+		World.Run(0.1f);
+		Assert.Equal(1, Time.timeScale);
+		Assert.Null(World.Find(Buttons + "AttackButton/Finger(Clone)"));
+		TapScreen();
+		TapScreen();
+		Assert.Equal(Tutorial_Equipment.DTankTutorialSteps.End, Tutorial_Equipment.DTankTutorialStep);
+
+		Tutorial_Equipment.DTankTutorialStep = Tutorial_Equipment.DTankTutorialSteps.FirePoint1;
+		Tutorial_Equipment.DTankTutorialNext();
+		Assert.Equal(0, Time.timeScale);
+		Assert.True(Enabled("JumpButton"));
+		TapScreen();
+		Assert.Equal(1, Time.timeScale);
+		World.Run(0.5f);
+		Assert.Equal(0, Time.timeScale);
+		Assert.Equal(Tutorial_Equipment.DTankTutorialSteps.FirePoint4, Tutorial_Equipment.DTankTutorialStep);
+		Assert.Equal(0, Data.GetIntData(DataKey.DTankTutorialSteps));
+		TapScreen();
+		Assert.Equal(1, Time.timeScale);
+		Assert.Equal(19, Data.GetIntData(DataKey.DTankTutorialSteps));
+
+		Tutorial_Equipment.SetCardTutorialStep(Tutorial_Equipment.CardTutorialSteps.Start);
+		Tutorial_Equipment.Card_AddHP();
+		Assert.Equal(0, Time.timeScale);
+		Assert.True(Enabled("SuperButton"));
+		Assert.False(Enabled("SkillButton"));
+		Assert.Equal((int)Tutorial_Equipment.CardTutorialSteps.point1, Data.GetIntData("CardTutorialStep"));
+		Tutorial_Equipment.Card_AddHP();
+		Assert.Equal(1, Time.timeScale);
+		Assert.Equal((int)Tutorial_Equipment.CardTutorialSteps.End, Data.GetIntData("CardTutorialStep"));
+		Tutorial_Equipment.Card_AddHP();
+		Assert.Equal(1, Time.timeScale);
+		Assert.True(Enabled("SkillButton"));
+	}
+}
