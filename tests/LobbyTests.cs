@@ -63,7 +63,7 @@ public class LobbyTests
 		}
 	}
 
-	static void StartInLobby(int jounLevel = 1)
+	internal static void StartInLobby(int jounLevel = 1)
 	{
 		StartReturningPlayer(jounLevel);
 		World.Tap(Select + "m_OkBtn");
@@ -71,7 +71,7 @@ public class LobbyTests
 		Assert.Equal(UIStateManager.UI_STATE.STATE_LOBBY, State);
 	}
 
-	static void CloseOffer()
+	internal static void CloseOffer()
 	{
 		World.Tap(Screen + "UIPopUpPanel_BuyCharacter/close_button");
 	}

@@ -62,8 +62,10 @@ namespace UnityEngine
 		public static void Save() { }
 	}
 
+	// A blank clip has no sound, so its length is 0.
 	public class AudioClip : Object
 	{
+		public float length;
 	}
 
 	public class AudioSource : Behaviour
@@ -72,16 +74,24 @@ namespace UnityEngine
 		public AudioClip clip;
 		public bool loop;
 
-		public bool isPlaying { get; private set; }
+		private bool m_Playing;
+		private float m_StartTime;
+
+		// A clip that doesn't loop stops once its length has played.
+		public bool isPlaying
+		{
+			get { return m_Playing && (loop || Time.time - m_StartTime < (clip != null ? clip.length : 0f)); }
+		}
 
 		public void Play()
 		{
-			isPlaying = true;
+			m_Playing = true;
+			m_StartTime = Time.time;
 		}
 
 		public void Stop()
 		{
-			isPlaying = false;
+			m_Playing = false;
 		}
 	}
 
