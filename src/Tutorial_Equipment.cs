@@ -184,7 +184,9 @@ public class Tutorial_Equipment : MonoBehaviour
             return;
         }
         if (GetTutorialStepType() == TutorialStepTypes.None)
+        {
             SetTutorialStepType(TutorialStepTypes.Armor_Buy);
+        }
         #region 点击购买
         // The type is read from storage on every check, so a type saved in the branch just taken
         // is seen by the recursive call.

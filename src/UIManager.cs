@@ -15,7 +15,6 @@ public class UIManager : Immortal<UIManager>
 		{ UI_PANEL.Lobby_PANEL, "UILobbyPanel" },
 		{ UI_PANEL.STAGESELECT_PANEL, "UIStageSelectPanel" },
 		{ UI_PANEL.LOADING_PANEL, "UIAsyncLoadingPanel" },
-		{ UI_PANEL.LITTLELOADING_PANEL, "UILittleLoadingPanel" },
 		{ UI_PANEL.MAINGAME_PANEL, "UIMainGamePanel" },
 		{ UI_PANEL.POPUP_PANEL, "UIPopUpPanel" },
 		{ UI_PANEL.MINIPOPUP_PANEL, "UIMinipopupPanel" },

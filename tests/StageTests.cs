@@ -29,6 +29,10 @@ public class StageTests
 		Data.SaveData(TutorialKey.CharacterSelectComplete, 1);
 		Data.SaveData(DataKey.BeforePlayGame, beforePlayGame);
 		Data.SaveData(DataKey.ClearStage, clearStage);
+		// The scene's arrows are buttons; a blank placeholder's aren't.
+		Transform asset = (Resources.Load(NGUIResourcesPath.NGUIPanelPath + "UIStageSelectPanel") as GameObject).transform;
+		asset.Find("m_LeftButton").gameObject.AddComponent<UIButton>();
+		asset.Find("m_RightButton").gameObject.AddComponent<UIButton>();
 		new GameObject("Main").AddComponent<GameStart>();
 		World.Run(1);
 		World.Tap(Screen + "UILobbyPanel/mLobbyInfo/startButton");
@@ -57,6 +61,20 @@ public class StageTests
 		World.Run(5);
 		Assert.Equal(UI_PANEL.MAINGAME_PANEL, Current);
 		Assert.NotNull(World.Find("PCGroup/Joun/JounWeapon"));
+	}
+
+	[Fact]
+	public void ArrowsMoveChapterByChapterAndHideAtTheEnds()
+	{
+		ToStageSelect(902, 0);
+		World.Tap(Panel + "m_RightButton");
+		World.Run(1);
+		Assert.Null(World.Find(Panel + "m_RightButton"));
+		Assert.EndsWith("10-1", Label(Panel + "m_StageName"));
+		World.Tap(Panel + "m_LeftButton");
+		World.Run(1);
+		Assert.NotNull(World.Find(Panel + "m_RightButton"));
+		Assert.EndsWith("9-1", Label(Panel + "m_StageName"));
 	}
 
 	[Fact]
