@@ -11,7 +11,7 @@ public class tk2dBaseSprite : MonoBehaviour
 {
 	tk2dSpriteCollectionData m_Collection;
 
-	// A sprite given no collection has a blank one of its own, named "", on an inactive object
+	// A sprite given no collection has a blank one of its own, named "", on an asset object
 	// (a collection is an asset, not part of the scene).
 	public tk2dSpriteCollectionData Collection
 	{
@@ -19,8 +19,7 @@ public class tk2dBaseSprite : MonoBehaviour
 		{
 			if (m_Collection == null)
 			{
-				GameObject blank = new GameObject(string.Empty);
-				blank.SetActive(false);
+				GameObject blank = new GameObject(string.Empty, false);
 				m_Collection = blank.AddComponent<tk2dSpriteCollectionData>();
 			}
 			return m_Collection;
