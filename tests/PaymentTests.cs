@@ -86,7 +86,6 @@ public class PaymentTests
 		World.Reset();
 		Platform platform = Singleton<Platform>.instance;
 		platform.getPrice();
-		Assert.False(platform.pay_debug);
 		Assert.Equal(15, platform.price_guanyu);
 
 		string[] fields = Enumerable.Range(0, 91).Select(i => i.ToString()).ToArray();

@@ -22,6 +22,8 @@ static class World
 			ClearInstance(typeof(Singleton<>), type);
 			ClearInstance(typeof(Immortal<>), type);
 		}
+		// Every test begins behind the purchase check, as the start does.
+		Singleton<Platform>.instance.getPrice();
 	}
 
 	// Reflection's TypeInitializer.Invoke doesn't run a static constructor twice; a call does.
