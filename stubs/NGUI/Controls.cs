@@ -51,7 +51,7 @@ public class UITable : MonoBehaviour
 
 public class UIProgressBar : MonoBehaviour
 {
-	float m_Value = 1f;
+	float m_Value;
 
 	public float value
 	{
