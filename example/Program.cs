@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using System.IO;
 using UnityEngine;
 
 public static class Program
@@ -8,6 +9,8 @@ public static class Program
 
 	public static void Main()
 	{
+		HostActivity.Current.LoadSettings(Path.Combine(AppContext.BaseDirectory, "HostSettings.txt"));
+		PlayerPrefs.Open(Environment.GetEnvironmentVariable("GAME_SAVES") ?? "saves.txt");
 		new GameObject("Main").AddComponent<GameStart>();
 		Engine.Run(SettleSeconds);
 
@@ -43,6 +46,7 @@ public static class Program
 					break;
 			}
 		}
+		Engine.Quit();
 	}
 
 	static void Tap(string path)

@@ -1,7 +1,9 @@
 // Stand-in for the Android host activity that Plugin calls: SMS billing (answers unpaid), sign-in
-// (not signed in), host data (none), an ad-point balance, and adverts/more/quit kept in a log.
+// and host data (from a settings file that the example hands over; none by default), an ad-point
+// balance, and adverts/more/quit kept in a log.
 // Its answers reach the game through UnityPlayer.UnitySendMessage on the next frame.
 using System.Collections.Generic;
+using System.IO;
 using UnityEngine;
 
 public class HostActivity
@@ -20,6 +22,24 @@ public class HostActivity
 	public static void Reset()
 	{
 		Current = new HostActivity();
+	}
+
+	// One "Name=value" a line (HostSettings.txt); billing is not among them.
+	public void LoadSettings(string file)
+	{
+		foreach (string line in File.ReadAllLines(file))
+		{
+			int equals = line.IndexOf('=');
+			string value = equals < 0 ? "" : line.Substring(equals + 1).Trim();
+			switch (equals < 0 ? "" : line.Substring(0, equals).Trim())
+			{
+				case "LoginData": LoginData = value; break;
+				case "AdRuleData": AdRuleData = value; break;
+				case "AdPositionData": AdPositionData = value; break;
+				case "UserId": UserId = value; break;
+				case "AdPoints": AdPoints = value == "" ? 0 : int.Parse(value); break;
+			}
+		}
 	}
 
 	public void CallFunctionNoReturn(string function, string[] args)

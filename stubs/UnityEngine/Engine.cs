@@ -1,4 +1,4 @@
-// Stand-in for Unity's player loop (Engine: Reset, RunFrame, Run; run by the tests and the
+// Stand-in for Unity's player loop (Engine: Reset, RunFrame, Run, Quit; run by the tests and the
 // example), with Time and Input, whose state the host's part sets.
 using System;
 using System.Collections;
@@ -52,9 +52,16 @@ namespace UnityEngine
 			Time.deltaTime = Time.unscaledDeltaTime = 0f;
 			Input.touchCount = 0;
 			Input.m_MouseDown.Clear();
+			PlayerPrefs.s_File = null;
 			PlayerPrefs.DeleteAll();
 			Resources.m_Cache.Clear();
 			Random.m_Random = new System.Random(0);
+		}
+
+		// The application quits: Unity writes the saves.
+		public static void Quit()
+		{
+			PlayerPrefs.Save();
 		}
 
 		public static void Run(float seconds)

@@ -1,8 +1,10 @@
 // Stand-in for the rest of the engine the game touches: Debug (to the console), PlayerPrefs (in
-// memory), AudioSource/AudioClip (volume and play state, no sound), Shader, Material, Collider,
+// memory, or kept in the file that the host's part opens), AudioSource/AudioClip (volume and play state, no sound), Shader, Material, Collider,
 // BoxCollider and the serialization attributes.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
 
 namespace UnityEngine
 {
@@ -37,6 +39,23 @@ namespace UnityEngine
 	public static class PlayerPrefs
 	{
 		static Dictionary<string, object> s_Values = new Dictionary<string, object>();
+		internal static string s_File;
+
+		// Reads the saves kept in a file ("key<TAB>type<TAB>value" a line) and keeps them there on Save.
+		public static void Open(string file)
+		{
+			s_File = file;
+			s_Values.Clear();
+			if (!File.Exists(file)) return;
+			foreach (string line in File.ReadAllLines(file))
+			{
+				string[] fields = line.Split('\t', 3);
+				if (fields.Length < 3) continue;
+				if (fields[1] == "int") s_Values[fields[0]] = int.Parse(fields[2], CultureInfo.InvariantCulture);
+				else if (fields[1] == "float") s_Values[fields[0]] = float.Parse(fields[2], CultureInfo.InvariantCulture);
+				else s_Values[fields[0]] = fields[2];
+			}
+		}
 
 		public static int GetInt(string key, int defaultValue = 0)
 		{
@@ -59,7 +78,18 @@ namespace UnityEngine
 		public static bool HasKey(string key) { return s_Values.ContainsKey(key); }
 		public static void DeleteKey(string key) { s_Values.Remove(key); }
 		public static void DeleteAll() { s_Values.Clear(); }
-		public static void Save() { }
+
+		public static void Save()
+		{
+			if (s_File == null) return;
+			List<string> lines = new List<string>();
+			foreach (KeyValuePair<string, object> pair in s_Values)
+			{
+				string type = pair.Value is int ? "int" : pair.Value is float ? "float" : "string";
+				lines.Add(pair.Key + "\t" + type + "\t" + Convert.ToString(pair.Value, CultureInfo.InvariantCulture));
+			}
+			File.WriteAllLines(s_File, lines);
+		}
 	}
 
 	// A blank clip has no sound, so its length is 0.
