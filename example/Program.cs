@@ -29,16 +29,14 @@ public static class Program
 				case "wait":
 					Engine.Run(float.Parse(argument, CultureInfo.InvariantCulture));
 					break;
-				case "name":
-				case "tag":
+				case "slide":
 					int last = argument.LastIndexOf(' ');
-					GameObject go = last < 0 ? null : GameObject.Find(argument.Substring(0, last));
-					if (go == null)
+					GameObject bar = last < 0 ? null : GameObject.Find(argument.Substring(0, last));
+					if (bar == null || bar.GetComponent<UIScrollBar>() == null)
 						Console.WriteLine("not found: " + argument);
-					else if (command == "name")
-						go.name = argument.Substring(last + 1);
 					else
-						go.tag = argument.Substring(last + 1);
+						bar.GetComponent<UIScrollBar>().value = float.Parse(argument.Substring(last + 1), CultureInfo.InvariantCulture);
+					Engine.Run(SettleSeconds);
 					break;
 				case "show":
 					foreach (GameObject root in Engine.Roots)

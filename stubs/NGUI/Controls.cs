@@ -49,14 +49,25 @@ public class UITable : MonoBehaviour
 	}
 }
 
+// A change of value runs the onChange list, as the inspector sets it.
 public class UIProgressBar : MonoBehaviour
 {
+	public List<EventDelegate> onChange = new List<EventDelegate>();
 	float m_Value;
 
 	public float value
 	{
 		get { return m_Value; }
-		set { m_Value = Mathf.Clamp01(value); }
+		set
+		{
+			float before = m_Value;
+			m_Value = Mathf.Clamp01(value);
+			if (m_Value != before)
+			{
+				foreach (EventDelegate change in onChange.ToArray())
+					change.Execute();
+			}
+		}
 	}
 }
 

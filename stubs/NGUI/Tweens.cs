@@ -5,6 +5,8 @@
 using System.Collections.Generic;
 using UnityEngine;
 
+// Serializable, so that a copy made by Instantiate calls the copy's methods.
+[System.Serializable]
 public class EventDelegate
 {
 	public delegate void Callback();
