@@ -10,8 +10,6 @@ public class UICharacterLevelUpPanel : UIPanelBase
 {
 	private const int LevelUpCostPerLevel = 1000;
 
-	public GameObject Window;
-	public GameObject Button;
 	public UIButton OK;
 	public UIButton Cancel;
 
@@ -24,9 +22,6 @@ public class UICharacterLevelUpPanel : UIPanelBase
 	public override void Awake_Init()
 	{
 		base.Awake_Init();
-		Button.transform.parent = Window.transform;
-		OK.transform.parent = Button.transform;
-		Cancel.transform.parent = Button.transform;
 
 		UIEventListener.SetOnClickEvent(OK.gameObject, OkEvent);
 		UIEventListener.SetOnClickEvent(Cancel.gameObject, CancelEvent);

@@ -9,8 +9,6 @@ public class UIEquipItemInfoPanel : UIPanelBase
 {
 	private const int StrengthenCostPerLevel = 500;
 
-	public TweenScale TweenScaleRoot;
-	public GameObject Button;
 	public UIButton strengthen;
 	public UIButton BaseExit;
 
@@ -35,9 +33,6 @@ public class UIEquipItemInfoPanel : UIPanelBase
 	public override void Awake_Init()
 	{
 		base.Awake_Init();
-		Button.transform.parent = TweenScaleRoot.transform;
-		strengthen.transform.parent = Button.transform;
-		BaseExit.transform.parent = Button.transform;
 
 		UITutorialStates.lobbyEquipInfoPanel = this;
 

@@ -3,8 +3,7 @@ using DRARITECGLOBAL_COMMON;
 
 /// <summary>
 /// One item of the lobby equipment list. A locked item shows NoBuy/Buy; an owned one shows
-/// Button/EquipButton (hidden while it is equipped) and Button/Bar, which opens its info. The
-/// children sit at the paths the lobby tutorial finds them by.
+/// Button/EquipButton (hidden while it is equipped) and Button/Bar, which opens its info.
 /// </summary>
 public class UIEquipListBar : MonoBehaviour
 {
@@ -13,7 +12,6 @@ public class UIEquipListBar : MonoBehaviour
 	public GameObject Button;
 	public UIButton EquipButton;
 	public UIButton Bar;
-	public GameObject Sprite;
 	public UISprite icon;
 
 	public UILabel m_NameLabel;
@@ -38,11 +36,6 @@ public class UIEquipListBar : MonoBehaviour
 
 	void Awake()
 	{
-		Buy.transform.parent = NoBuy.transform;
-		EquipButton.transform.parent = Button.transform;
-		Bar.transform.parent = Button.transform;
-		icon.transform.parent = Sprite.transform;
-
 		UIEventListener.SetOnClickEvent(Buy.gameObject, BuyEvent);
 		UIEventListener.SetOnClickEvent(EquipButton.gameObject, EquipEvent);
 		UIEventListener.SetOnClickEvent(Bar.gameObject, InfoEvent);

@@ -90,40 +90,26 @@ public class BattleTests
 		return parent.gameObject;
 	}
 
-	static void ShadeWithLabels()
-	{
-		GameObject shade = Resources.Load(NGUIResourcesPath.NGUIPanelPath + "UIPanel_PayShade") as GameObject;
-		new GameObject("Label").transform.parent = shade.transform;
-		new GameObject("Label_text").transform.parent = shade.transform;
-	}
-
 	[Fact]
 	public void NewPlayersLobbyGuidesTheArmorButtonAndATapOnTheCloneRunsIt()
 	{
 		World.Reset();
 		Singleton<Platform>.instance.tutorial = true;
-		ShadeWithLabels();
 		Immortal<UIStateManager>.instance.ChangeState(UIStateManager.UI_STATE.STATE_LOBBY);
-		GameObject armor = World.Find(Screen + "UILobbyPanel/mLobbyInfo/equipButtons1");
-		armor.name = "Armor";
-		armor.transform.parent = Build(Screen + "UILobbyPanel/PlayerInfo/CharacterInfo/Button").transform;
-		Build("Table/LobbyEquipBar/NoBuy/Buy").AddComponent<UIEventListener>().onClick = go => { };
 		World.Run(0.5f);
 
 		Assert.Equal(1, Data.GetIntData(DataKey.TutorialStepType));
 		Assert.Equal(Tutorial_Equipment.TutorialSteps.Armor_1, Tutorial_Equipment.GetTutorialStep());
-		GameObject clone = Tutorial_Equipment.btn;
-		Assert.NotSame(armor, clone);
-		Assert.Same(Tutorial_Equipment.background.transform, clone.transform.parent);
-		Assert.Same(Tutorial_Equipment.background.gameObject, World.Find(Screen + "UIPanel_PayShade"));
+		GameObject clone = World.Find(Screen + "UIPanel_PayShade/Armor(Clone)");
+		Assert.Same(Tutorial_Equipment.btn, clone);
+		Assert.Null(World.Find(Screen + "UIPanel_PayShade/Label"));
 		Assert.True(clone.GetComponentInChildren<UISpriteAnimation>().isRealTIme);
 
-		clone.SendMessage("OnClick");
-		World.Run(0.1f);
+		World.Tap(Screen + "UIPanel_PayShade/Armor(Clone)");
 		Assert.Equal("EquiTitle_armor", World.Find(Screen + "UILobbyPanel/mLobbyRank/m_EquipListSprite").GetComponent<UISprite>().spriteName);
 		Assert.True(clone == null);
 		Assert.Equal(Tutorial_Equipment.TutorialSteps.Armor_2, Tutorial_Equipment.GetTutorialStep());
-		Assert.Equal("Buy(Clone)", Tutorial_Equipment.btn.name);
+		Assert.NotNull(World.Find(Screen + "UIPanel_PayShade/Buy(Clone)"));
 	}
 
 	[Fact]
@@ -131,7 +117,6 @@ public class BattleTests
 	{
 		World.Reset();
 		Singleton<Platform>.instance.tutorial = true;
-		ShadeWithLabels();
 		UIManager ui = Immortal<UIManager>.instance;
 		ui.curPanel = UI_PANEL.Lobby_PANEL;
 		List<string> tapped = new List<string>();

@@ -49,9 +49,7 @@ public class GachaTests
 		Data.SaveData(TutorialKey.CharacterSelectComplete, 1);
 		new GameObject("Main").AddComponent<GameStart>();
 		World.Run(1);
-		GameObject shop = World.Find(Screen + "UILobbyPanel/mLobbyInfo/shopButtons3");
-		shop.tag = "ShopButton4";
-		World.Tap(Screen + "UILobbyPanel/mLobbyInfo/shopButtons3");
+		World.Tap(Screen + "UILobbyPanel/mLobbyInfo/Gacha");
 		NameButtons();
 	}
 

@@ -9,6 +9,8 @@ public class LobbyTests
 	const string Select = Screen + "UICharacterSelectPanel/";
 	const string Info = Screen + "UILobbyPanel/mLobbyInfo/";
 	const string Rank = Screen + "UILobbyPanel/mLobbyRank/";
+	const string Buttons = Screen + "UILobbyPanel/PlayerInfo/CharacterInfo/Button/";
+	const string Lists = Screen + "UILobbyPanel/ListView/ListBG/";
 
 	static DataManager Data
 	{
@@ -31,7 +33,7 @@ public class LobbyTests
 	}
 
 	/// <summary>
-	/// A player past the guide, at character select with its buttons named as the scene names them.
+	/// A player past the guide, at character select.
 	/// </summary>
 	static void StartReturningPlayer(int jounLevel = 1)
 	{
@@ -39,28 +41,8 @@ public class LobbyTests
 		Data.SaveData(DataKey.TutorialStepType, (int)Tutorial_Equipment.TutorialStepTypes.End);
 		Data.SaveData(DataKey.NewAllGameInfoOnlyOnceInit, 1);
 		Data.SaveData(string.Format(DataKey.Level, "joun"), jounLevel);
-		BuildLobbyScene();
 		new GameObject("Main").AddComponent<GameStart>();
 		World.Run(1);
-		string[] names = { "joun", "kuwan", "jangbi" };
-		for (int i = 0; i < names.Length; i++)
-		{
-			World.Find(Select + "m_CharBtns" + i).name = names[i];
-		}
-	}
-
-	/// <summary>
-	/// What the lobby's scene holds and no placeholder does: an "Active" mark on each skill button
-	/// and a sprite on each equipment button.
-	/// </summary>
-	static void BuildLobbyScene()
-	{
-		Transform info = (Resources.Load(NGUIResourcesPath.NGUIPanelPath + "UILobbyPanel") as GameObject).transform.Find("mLobbyInfo");
-		for (int i = 0; i < 4; i++)
-		{
-			new GameObject("Active").transform.parent = info.Find("skillButtons" + i);
-			info.Find("equipButtons" + i).gameObject.AddComponent<UISprite>();
-		}
 	}
 
 	internal static void StartInLobby(int jounLevel = 1)
@@ -109,7 +91,7 @@ public class LobbyTests
 		Assert.Equal("50", Text(Info + "countInfoLabel2"));
 		Assert.Matches(@"^0\d:\d\d$", Text(Info + "manduTImeLabel"));
 		Assert.Equal("[fcdb49]Lv. 1", Text(Info + "charInfoLabel0"));
-		Assert.Equal("icon_5000006", World.Find(Info + "equipButtons1").GetComponent<UISprite>().spriteName);
+		Assert.Equal("icon_5000006", World.Find(Buttons + "Armor").GetComponent<UISprite>().spriteName);
 
 		Assert.NotNull(World.Find(Screen + "UIPopUpPanel_BuyCharacter"));
 		Assert.Null(World.Find(Screen + "UIPopUpPanel_Buy3Equips"));
@@ -124,12 +106,10 @@ public class LobbyTests
 		StartInLobby();
 		CloseOffer();
 
-		World.Find(Info + "skillLockButtons1").tag = "Skill2";
 		World.Tap(Info + "skillLockButtons1");
 		Assert.Equal("角色等级达到10级后开放", Text(Screen + "UIMinipopupPanel/m_Label"));
 
-		World.Find(Info + "shopButtons0").tag = "Shop1";
-		World.Tap(Info + "shopButtons0");
+		World.Tap(Info + "Mandu");
 		Assert.Equal("消耗50积分兑换50个包子", Text(Screen + "UIPopUpPanel_Exchange/Explanation_Label"));
 		World.Tap(Screen + "UIPopUpPanel_Exchange/Exchange_Button");
 		World.Run(1);
@@ -156,7 +136,7 @@ public class LobbyTests
 		Assert.Equal("Jangbi_Run", World.Find(Info + "m_AnimatorCharacter").GetComponent<UISpriteAnimation>().namePrefix);
 		Assert.False(World.Find(Screen + "UIBuyCharacterPanel/m_JangbiButton").GetComponent<UIButton>().isEnabled);
 
-		World.Tap(Info + "startButton");
+		World.Tap(Screen + "UILobbyPanel/PlayerInfo/OhterInfo/Button/Start");
 		World.Run(1);
 		Assert.Equal(UIStateManager.UI_STATE.STATE_STAGESELECT, State);
 	}
@@ -166,20 +146,19 @@ public class LobbyTests
 	{
 		StartInLobby();
 		CloseOffer();
-		World.Find(Info + "equipButtons1").name = "Armor";
-		World.Tap(Info + "Armor");
-		Assert.Equal(4, World.Find(Rank + "Table1").transform.Cast<Transform>().Count(bar => bar.gameObject.activeSelf));
+		World.Tap(Buttons + "Armor");
+		Assert.Equal(4, World.Find(Lists + "EquipList/Table").transform.Cast<Transform>().Count(bar => bar.gameObject.activeSelf));
 
-		World.Tap(Rank + "Table1/LobbyEquipBar/NoBuy/Buy");
+		World.Tap(Lists + "EquipList/Table/LobbyEquipBar/NoBuy/Buy");
 		World.Tap(Screen + "UIPopUpPanel/OKButton");
 		Assert.Equal(1, Data.GetIntData("Leather_Level"));
 		Assert.Equal(44, Singleton<PlayerAccountManager>.instance.Jewel);
 
-		World.Tap(Rank + "Table1/LobbyEquipBar/Button/EquipButton");
-		Assert.Equal("icon_5000002", World.Find(Info + "Armor").GetComponent<UISprite>().spriteName);
+		World.Tap(Lists + "EquipList/Table/LobbyEquipBar/Button/EquipButton");
+		Assert.Equal("icon_5000002", World.Find(Buttons + "Armor").GetComponent<UISprite>().spriteName);
 		Assert.Equal("Leather", Singleton<EquipItemManager>.instance[1].name);
 
-		World.Tap(Rank + "Table1/LobbyEquipBar/Button/Bar");
+		World.Tap(Lists + "EquipList/Table/LobbyEquipBar/Button/Bar");
 		World.Tap(Screen + "UIEquipInfoPanel/TweenScaleRoot/Button/strengthen");
 		World.Tap(Screen + "UICharacterLevelUpPanel/Window/Button/OK");
 		World.Run(1);
@@ -198,8 +177,8 @@ public class LobbyTests
 		World.Run(1);
 		Assert.True(World.Find(Rank + "m_ScrollText").transform.localPosition.x < tip);
 
-		Transform rankTable = World.Find(Rank + "Table0").transform;
 		World.Tap(Rank + "mainButton");
+		Transform rankTable = World.Find(Lists + "RankList/Table").transform;
 		Assert.Equal(10, rankTable.Cast<Transform>().Count(bar => bar.gameObject.activeSelf));
 		UILobbyRankBar first = rankTable.GetChild(0).GetComponent<UILobbyRankBar>();
 		Assert.Equal("1", first.m_RankLabel.text);
@@ -210,11 +189,9 @@ public class LobbyTests
 	public void OptionsSaveAndApplyVolumesAndReachTheHost()
 	{
 		StartInLobby();
-		World.Find(Rank + "PopupButtons0").name = "Setting";
 		World.Tap(Rank + "Setting");
 		UIOptionPanel option = World.Find(Screen + "UIOptionPanel").GetComponent<UIOptionPanel>();
 		option.bgSoundScrollBar.value = 0.25f;
-		option.BGSoundTrigger();
 		Assert.Equal(0.25f, Data.GetFloatData(DataKey.BGM));
 		Assert.Equal(0.25f, Immortal<AudioManager>.instance.bgmSoundObj.volume);
 

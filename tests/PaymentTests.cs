@@ -6,7 +6,7 @@ using DRARITECGLOBAL_COMMON;
 public class PaymentTests
 {
 	const string Screen = "UIRoot/UICamera/";
-	const string Shop = "UIRoot/UICamera/UILobbyPanel/mLobbyInfo/shopButtons";
+	const string Shop = "UIRoot/UICamera/UILobbyPanel/mLobbyInfo/";
 
 	static PlayerAccountManager Account
 	{
@@ -18,12 +18,6 @@ public class PaymentTests
 		return HostActivity.Current.Log.Last(line => line.StartsWith("smsPay|"));
 	}
 
-	static void OpenShop(int button, string tag)
-	{
-		World.Find(Shop + button).tag = tag;
-		World.Tap(Shop + button);
-	}
-
 	[Fact]
 	public void LobbyShopPaysByMessageAndAdPoints()
 	{
@@ -31,7 +25,7 @@ public class PaymentTests
 		LobbyTests.CloseOffer();
 		int money = Account.Money;
 
-		OpenShop(1, "Shop2");
+		World.Tap(Shop + "Money");
 		World.Tap(Screen + "UIPopUpPanel_Exchange/Get_Button");
 		Assert.Contains("ShowAdvertise|1", HostActivity.Current.Log);
 		World.Tap(Screen + "UIPopUpPanel_BuyCoins/Right_Button");
@@ -40,7 +34,7 @@ public class PaymentTests
 		Assert.Equal(money, Account.Money);
 
 		HostActivity.Current.PayAnswersPaid = true;
-		OpenShop(1, "Shop2");
+		World.Tap(Shop + "Money");
 		World.Tap(Screen + "UIPopUpPanel_Exchange/Close_Button");
 		World.Tap(Screen + "UIPopUpPanel_BuyCoins/Left_Button");
 		World.Run(1);
@@ -49,7 +43,7 @@ public class PaymentTests
 
 		HostActivity.Current.AdPoints = Platform.adPointCost + 10;
 		int mandu = Account.Mandu;
-		OpenShop(0, "Shop1");
+		World.Tap(Shop + "Mandu");
 		World.Tap(Screen + "UIPopUpPanel_Exchange/Exchange_Button");
 		World.Run(1);
 		Assert.Equal(10, HostActivity.Current.AdPoints);
@@ -141,7 +135,7 @@ public class PaymentTests
 		notify.payType = PluyginNotify.PAY_TYPE.BUY_CHARLEVEL;
 		notify.Control_PayShade(true);
 		World.Run(30);
-		Assert.Equal("30", World.Find(Screen + "UIPanel_PayShade/counter").GetComponent<UILabel>().text);
+		Assert.Equal("30", World.Find(Screen + "UIPanel_PayShade/Label").GetComponent<UILabel>().text);
 		World.Run(31);
 		Assert.Null(World.Find(Screen + "UIPanel_PayShade"));
 		Assert.Null(notify.target);

@@ -128,7 +128,8 @@ public class RuntimeTests
 		States.ActionEvent(UIStateManager.UI_ACTION.ACTION_INFINITY);
 		Assert.Equal(UI_PANEL.MAINGAME_PANEL, ui.curPanel);
 		World.Run(0.1f);
-		Assert.Equal(new[] { "UIMainGamePanel" }, World.Find("UIRoot/UICamera").transform.Cast<Transform>().Select(child => child.name));
+		// The lobby's first-entry offer is a popup of its own; the states' panels are gone.
+		Assert.Equal(new[] { "UIMainGamePanel" }, World.Find("UIRoot/UICamera").transform.Cast<Transform>().Select(child => child.name).Where(name => !name.StartsWith("UIPopUpPanel")));
 
 		Singleton<DataManager>.instance.SaveData(TutorialKey.CharacterSelectComplete, 1);
 		States.ChangeState(UIStateManager.UI_STATE.STATE_INTRO);

@@ -35,7 +35,7 @@ public class StageTests
 		asset.Find("m_RightButton").gameObject.AddComponent<UIButton>();
 		new GameObject("Main").AddComponent<GameStart>();
 		World.Run(1);
-		World.Tap(Screen + "UILobbyPanel/mLobbyInfo/startButton");
+		World.Tap(Screen + "UILobbyPanel/PlayerInfo/OhterInfo/Button/Start");
 		World.Run(0.5f);
 	}
 
