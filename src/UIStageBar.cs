@@ -42,11 +42,6 @@ public class UIStageBar : MonoBehaviour
 	private void AddStageButton(int chapter, int stage)
 	{
 		Transform root = transform.Find("StageButton");
-		if (root == null)
-		{
-			root = new GameObject("StageButton").transform;
-			root.parent = transform;
-		}
 		GameObject button = new GameObject(string.Format("{0} - {1}", chapter, stage));
 		button.transform.parent = root;
 		button.AddComponent<UIStageButton>().SetStage(this, chapter, stage);

@@ -184,13 +184,6 @@ public class BattleTests
 		Assert.Equal((int)Tutorial_Equipment.TutorialStepTypes.End, Data.GetIntData(DataKey.TutorialStepType));
 	}
 
-	static void MainGamePanelButtons()
-	{
-		foreach (string button in new[] { "AttackButton", "JumpButton", "SkillButton", "SuperButton" })
-			Build(Buttons + button).AddComponent<UIButton>();
-		Build(Screen + "UIMainGamePanel/HelpText").AddComponent<UILabel>();
-	}
-
 	static void TapScreen()
 	{
 		Input.SetMouseButtonDown(0, true);
@@ -209,7 +202,6 @@ public class BattleTests
 		Singleton<Platform>.instance.tutorial = true;
 		Immortal<UIStateManager>.instance.ChangeState(UIStateManager.UI_STATE.STATE_MAINGAME);
 		World.Run(5);
-		MainGamePanelButtons();
 
 		Tutorial_Equipment.DTankTutorialStep = Tutorial_Equipment.DTankTutorialSteps.HitPointText1;
 		Tutorial_Equipment.DTankTutorialNext();
@@ -229,7 +221,7 @@ public class BattleTests
 	public void HitPointAndFireHintsStepOnTapsAndTheCardHintShowsOnce()
 	{
 		World.Reset();
-		MainGamePanelButtons();
+		Immortal<UIManager>.instance.ShowPanel(UI_PANEL.MAINGAME_PANEL);
 		new GameObject("InGameTutorialGo").AddComponent<InGameTutorialStates>();
 
 		Tutorial_Equipment.DTankTutorialStep = Tutorial_Equipment.DTankTutorialSteps.HitPoint1;

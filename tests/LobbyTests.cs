@@ -87,7 +87,7 @@ public class LobbyTests
 		Assert.Equal("购买", Text(Select + "okBtnLabel"));
 
 		World.Tap(Select + "m_OkBtn");
-		World.Tap(Screen + "UIPopUpPanel/OKButton");
+		World.Tap(Screen + "UIPopUpPanel/TweenScaleRoot/Button/Ok");
 		World.Run(1);
 		Assert.True(Sms("购买角色|购买角色|1500|1|"));
 		Assert.Equal(0, Data.GetIntData("kuwan_Level"));
@@ -171,7 +171,7 @@ public class LobbyTests
 		Assert.Equal(4, World.Find(Rank + "Table1").transform.Cast<Transform>().Count(bar => bar.gameObject.activeSelf));
 
 		World.Tap(Rank + "Table1/LobbyEquipBar/NoBuy/Buy");
-		World.Tap(Screen + "UIPopUpPanel/OKButton");
+		World.Tap(Screen + "UIPopUpPanel/TweenScaleRoot/Button/Ok");
 		Assert.Equal(1, Data.GetIntData("Leather_Level"));
 		Assert.Equal(44, Singleton<PlayerAccountManager>.instance.Jewel);
 

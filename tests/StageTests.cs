@@ -29,10 +29,6 @@ public class StageTests
 		Data.SaveData(TutorialKey.CharacterSelectComplete, 1);
 		Data.SaveData(DataKey.BeforePlayGame, beforePlayGame);
 		Data.SaveData(DataKey.ClearStage, clearStage);
-		// The scene's arrows are buttons; a blank placeholder's aren't.
-		Transform asset = (Resources.Load(NGUIResourcesPath.NGUIPanelPath + "UIStageSelectPanel") as GameObject).transform;
-		asset.Find("m_LeftButton").gameObject.AddComponent<UIButton>();
-		asset.Find("m_RightButton").gameObject.AddComponent<UIButton>();
 		new GameObject("Main").AddComponent<GameStart>();
 		World.Run(1);
 		World.Tap(Screen + "UILobbyPanel/mLobbyInfo/startButton");
@@ -55,7 +51,7 @@ public class StageTests
 		Assert.Equal("黄巾之乱 1-7", Label(Panel + "m_StageName"));
 		Assert.Equal("需要等级 3", Label(Panel + "m_NeedLv"));
 		int mandu = Singleton<PlayerAccountManager>.instance.Mandu;
-		World.Tap(Panel + "m_StartButton");
+		World.Tap(Panel + "Button/GameStart");
 		Assert.Equal(mandu - 2, Singleton<PlayerAccountManager>.instance.Mandu);
 		Assert.Equal(107, Data.GetIntData(DataKey.BeforePlayGame));
 		World.Run(5);
@@ -85,12 +81,12 @@ public class StageTests
 		Assert.Equal(3, Data.Stage);
 		Assert.Equal("五丈原 10-3", Label(Panel + "m_StageName"));
 		Assert.Null(World.Find(Panel + "m_RightButton"));
-		World.Tap(Panel + "m_StartButton");
+		World.Tap(Panel + "Button/GameStart");
 		Assert.Equal("关卡未开启", Label(Screen + "UIMinipopupPanel/m_Label"));
 		Assert.Equal(UI_PANEL.STAGESELECT_PANEL, Current);
 
 		ToStageSelect(1003, 1002);
-		World.Tap(Panel + "m_StartButton");
+		World.Tap(Panel + "Button/GameStart");
 		Assert.NotNull(World.Find(Screen + "UIPopUpPanel_BuyEquips"));
 		Assert.Null(World.Find(Screen + "UIMinipopupPanel"));
 
@@ -105,13 +101,13 @@ public class StageTests
 	{
 		ToStageSelect(102, 0);
 		Data.SaveData(DataKey.Mandu, 1);
-		World.Tap(Panel + "m_StartButton");
+		World.Tap(Panel + "Button/GameStart");
 		Assert.Equal(UI_PANEL.STAGESELECT_PANEL, Current);
 		Assert.Equal(1, Singleton<PlayerAccountManager>.instance.Mandu);
 		Assert.Equal(102, Data.GetIntData(DataKey.BeforePlayGame));
 
 		Data.SaveData(DataKey.Mandu, 2);
-		World.Tap(Panel + "m_StartButton");
+		World.Tap(Panel + "Button/GameStart");
 		Assert.Equal(UI_PANEL.LOADING_PANEL, Current);
 		Assert.Equal(0, Singleton<PlayerAccountManager>.instance.Mandu);
 	}
