@@ -69,7 +69,7 @@ public class LobbyTests
 		Assert.Equal("购买", Text(Select + "okBtnLabel"));
 
 		World.Tap(Select + "m_OkBtn");
-		World.Tap(Screen + "UIPopUpPanel/OKButton");
+		World.Tap(Screen + "UIPopUpPanel/TweenScaleRoot/Button/Ok");
 		World.Run(1);
 		Assert.True(Sms("购买角色|购买角色|1500|1|"));
 		Assert.Equal(0, Data.GetIntData("kuwan_Level"));
@@ -150,7 +150,7 @@ public class LobbyTests
 		Assert.Equal(4, World.Find(Lists + "EquipList/Table").transform.Cast<Transform>().Count(bar => bar.gameObject.activeSelf));
 
 		World.Tap(Lists + "EquipList/Table/LobbyEquipBar/NoBuy/Buy");
-		World.Tap(Screen + "UIPopUpPanel/OKButton");
+		World.Tap(Screen + "UIPopUpPanel/TweenScaleRoot/Button/Ok");
 		Assert.Equal(1, Data.GetIntData("Leather_Level"));
 		Assert.Equal(44, Singleton<PlayerAccountManager>.instance.Jewel);
 
