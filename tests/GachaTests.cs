@@ -34,32 +34,14 @@ public class GachaTests
 		return World.Find(path).GetComponent<UISprite>().spriteName;
 	}
 
-	// The pick buttons as the scene names them.
-	static void NameButtons()
-	{
-		string[] names = { "ArmorNormal", "ArmorQuality", "CardNormal", "CardQuality" };
-		for (int i = 0; i < names.Length; i++)
-			World.Find(Pick + "m_PickButtons" + i).name = names[i];
-	}
-
-	// A player who has chosen a character opens the lobby shop button tagged 4.
+	// A player who has chosen a character opens the gacha over the lobby.
 	static void ToPickPanel()
 	{
 		World.Reset();
 		Data.SaveData(TutorialKey.CharacterSelectComplete, 1);
 		new GameObject("Main").AddComponent<GameStart>();
 		World.Run(1);
-		GameObject shop = World.Find(Screen + "UILobbyPanel/mLobbyInfo/shopButtons3");
-		shop.tag = "ShopButton4";
-		World.Tap(Screen + "UILobbyPanel/mLobbyInfo/shopButtons3");
-		NameButtons();
-	}
-
-	// The result's light carries its fade tween, as in the scene.
-	static void Draw(string button)
-	{
-		World.Find(Pick + button).SendMessage("OnClick");
-		World.Find(Result + "m_LightObject").AddComponent<TweenColor>();
+		Immortal<UIManager>.instance.ShowPanel(UI_PANEL.EQUIPPICK_PANEL);
 		World.Run(0.1f);
 	}
 
@@ -84,7 +66,7 @@ public class GachaTests
 	public void ResultBoxShakesOpensAndShowsTheFixedItemLevelledUpThenCloseClosesBoth()
 	{
 		ToPickPanel();
-		Draw("ArmorQuality");
+		World.Tap(Pick + "ArmorQuality");
 		GameObject box = World.Find(Result + "m_BoxSprite");
 		box.GetComponent<UISprite>().spriteName = "box_close";
 		World.Run(1);
@@ -93,20 +75,22 @@ public class GachaTests
 		Assert.Equal(Vector3.zero, box.transform.localPosition);
 		Assert.Equal("box_open", box.GetComponent<UISprite>().spriteName);
 
-		UIEquipItemPickResultPanel result = World.Find(Result).GetComponent<UIEquipItemPickResultPanel>();
-		result.ChangeView();
+		World.Run(1);
 		Assert.Equal(2, Data.GetIntData(string.Format(DataKey.Level, "Cloth")));
 		Assert.Equal("布衣", Text(Result + "m_ItemName"));
 		Assert.Equal("grade_c1", Sprite(Result + "m_GradeTexts0"));
 		Assert.Equal("Lv.3", Text(Result + "m_NextInfo/m_LevelLabel"));
 		Assert.Equal("生命 +60", Text(Result + "m_NextInfo/m_InfoLabels0"));
 
-		result.SendMessage("WaitShowInfo", (GameObject)null);
+		World.Tap(Result + "BG");
 		Assert.Equal("lvimg_1", Sprite(Result + "m_UpAniLvSprite"));
 		Assert.NotNull(World.Find(Result + "m_LevelUpObject"));
 		Assert.Null(World.Find(Result + "m_BoxSprite"));
-		result.ActiveBlueSprite();
+		World.Run(1.1f);
 		Assert.Equal("lvimg_2", Sprite(Result + "m_UpAniLvSprite"));
+		World.Run(1.5f);
+		World.Tap(Result + "BlurTexture");
+		Assert.NotNull(World.Find(Result + "m_InfoObject"));
 
 		World.Tap(Result + "m_CloseButton");
 		World.Run(1);
@@ -119,13 +103,12 @@ public class GachaTests
 	{
 		ToPickPanel();
 		Data.SaveData(TutorialKey.TutorialAllClear, 1);
-		Draw("CardQuality");
-		UIEquipItemPickResultPanel result = World.Find(Result).GetComponent<UIEquipItemPickResultPanel>();
-		result.ChangeView();
+		World.Tap(Pick + "CardQuality");
+		World.Run(4.2f);
 		Assert.Contains(Sprite(Result + "m_EquipIcon"), new[] { "icon_5000003", "icon_5000007", "icon_6000005", "icon_6000007" });
 		Assert.Equal("Lv.2", Text(Result + "m_NextInfo/m_LevelLabel"));
 
-		result.SendMessage("WaitShowInfo", (GameObject)null);
+		World.Tap(Result + "BG");
 		Assert.NotNull(World.Find(Result + "m_BoxSprite"));
 		World.Run(1);
 		Assert.Null(World.Find(Result + "m_LevelUpObject"));
@@ -146,7 +129,6 @@ public class GachaTests
 		ui.ShowPanel(UI_PANEL.TUTORIAL_PANEL);
 		ui.ShowPanel(UI_PANEL.EQUIPPICK_PANEL);
 		World.Run(0.1f);
-		NameButtons();
 
 		World.Tap(Pick + "ArmorQuality");
 		Assert.Equal(0, ResultPanels);
