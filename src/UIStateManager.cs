@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections;
 using DRARITECGLOBAL_COMMON;
 
 public class UIStateManager : Immortal<UIStateManager>
@@ -95,9 +96,19 @@ public class UIStateManager : Immortal<UIStateManager>
 		}
 	}
 
+	/// <summary>
+	/// The state changes at once; its screen is shown on the next frame, once the click that asked
+	/// for it has been handled (the lobby guide looks at the current panel in between).
+	/// </summary>
 	public void ChangeState(UI_STATE state)
 	{
 		FSM.Current_State = state;
+		StartCoroutine(ShowState(state));
+	}
+
+	private IEnumerator ShowState(UI_STATE state)
+	{
+		yield return null;
 		switch (state)
 		{
 			case UI_STATE.STATE_INTRO:

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 using DRARITECGLOBAL_COMMON;
@@ -72,24 +73,6 @@ public class BattleTests
 		Assert.Equal(1, Time.timeScale);
 	}
 
-	static GameObject Build(string path)
-	{
-		Transform parent = null;
-		foreach (string name in path.Split('/'))
-		{
-			Transform child = parent != null ? parent.Find(name) : null;
-			if (child == null)
-			{
-				GameObject root = parent == null ? World.Find(name) : null;
-				child = root != null ? root.transform : new GameObject(name).transform;
-				if (parent != null)
-					child.parent = parent;
-			}
-			parent = child;
-		}
-		return parent.gameObject;
-	}
-
 	[Fact]
 	public void NewPlayersLobbyGuidesTheArmorButtonAndATapOnTheCloneRunsIt()
 	{
@@ -117,54 +100,38 @@ public class BattleTests
 	{
 		World.Reset();
 		Singleton<Platform>.instance.tutorial = true;
-		UIManager ui = Immortal<UIManager>.instance;
-		ui.curPanel = UI_PANEL.Lobby_PANEL;
-		List<string> tapped = new List<string>();
-		string bar = "UILobbyPanel/ListView/ListBG/EquipList/Table/LobbyEquipBar/", info = "UILobbyPanel/PlayerInfo/CharacterInfo/Button/";
-		string[] paths = {
-			info + "Armor", info + "Weapon", info + "Treasure", "UILobbyPanel/PlayerInfo/OhterInfo/Button/Start",
-			bar + "NoBuy/Buy", bar + "Button/EquipButton", bar + "Button/Bar", bar + "Sprite/icon",
-			"UIPopUpPanel/TweenScaleRoot/Button/Ok", "UICharacterLevelUpPanel/Window/Button/OK",
-			"UIEquipInfoPanel/TweenScaleRoot/Button/strengthen", "UIEquipInfoPanel/TweenScaleRoot/Button/BaseExit",
-			"UICardInfoPanel/TweenScaleRoot/Button/strengthen", "UICardInfoPanel/TweenScaleRoot/Button/BaseExit",
-			"UIStageSelectPanel/Button/GameStart", "UIStageSelectPanel/Button/MainButton" };
-		foreach (string path in paths)
-		{
-			Build(path).AddComponent<UIEventListener>().onClick = go =>
-			{
-				tapped.Add(go.name);
-				if (go.name == "Start")
-					ui.curPanel = UI_PANEL.STAGESELECT_PANEL;
-				else if (go.name == "MainButton")
-					ui.curPanel = UI_PANEL.Lobby_PANEL;
-			};
-		}
-
-		List<string> steps = new List<string>();
-		Tutorial_Equipment.NextStep();
+		Data.SaveData(DataKey.Money, 100000);
+		UIStateManager states = Immortal<UIStateManager>.instance;
+		states.ChangeState(UIStateManager.UI_STATE.STATE_LOBBY);
+		World.Run(0.5f);
+		List<string> steps = new List<string>(), tapped = new List<string>();
 		for (int i = 0; i < 40 && Data.GetIntData(TutorialKey.TutorialAllClear) == 0; i++)
 		{
 			if (Tutorial_Equipment.btn == null)
 			{
+				// A stage played: the battle's end brings the player back to stage select.
 				steps.Add("reopen");
-				Tutorial_Equipment.NextStep();
+				Data.SaveData(DataKey.ClearStage, 104);
+				states.ChangeState(UIStateManager.UI_STATE.STATE_STAGESELECT);
+				World.Run(0.5f);
 				continue;
 			}
 			steps.Add(Tutorial_Equipment.GetTutorialStepType() + " " + Tutorial_Equipment.GetTutorialStep());
+			tapped.Add(Tutorial_Equipment.btn.name);
 			Tutorial_Equipment.btn.SendMessage("OnClick");
-			World.Run(0.1f);
+			World.Run(0.5f);
 		}
-
 		Assert.Equal(new[] {
 			"Armor_Buy Armor_1", "Armor_Buy Armor_2", "Armor_Buy Armor_3", "Armor_Equip Armor_4",
 			"Armor_Strengthen Armor_6", "Armor_Strengthen Armor_7", "Armor_Strengthen Armor_8", "Armor_Start Armor_10",
-			"Armor_Start Armor_11", "Armor_Start Armor_12", "reopen", "Weapon_Strengthen Armor_13",
+			"Armor_Start Armor_11", "reopen", "Armor_Start Armor_12", "reopen", "Weapon_Strengthen Armor_13",
 			"Weapon_Strengthen Weapon_1", "Weapon_Strengthen Weapon_2", "Weapon_Strengthen Weapon_3",
 			"Weapon_Strengthen Weapon_4", "Weapon_Start Weapon_5", "Weapon_Start Weapon_6", "Weapon_Start Weapon_7",
-			"reopen", "Treasure_Strengthen Weapon_8", "reopen", "Treasure_Strengthen Treasure_1",
+			"reopen", "Treasure_Strengthen Weapon_8", "Treasure_Strengthen Treasure_1",
 			"Treasure_Strengthen Treasure_2", "Treasure_Strengthen Treasure_3", "Treasure_Strengthen Treasure_4",
 			"End Treasure_5" }, steps);
-		Assert.Equal(new[] { "Armor", "Buy", "Ok", "EquipButton", "Bar", "strengthen", "OK", "BaseExit", "Start", "GameStart" }, tapped.GetRange(0, 10));
+		Assert.Equal(new[] { "Armor", "Buy", "Ok", "EquipButton", "Bar", "strengthen", "OK", "BaseExit", "Start", "GameStart", "MainButton", "Weapon" },
+			tapped.GetRange(0, 12).Select(name => name.Replace("(Clone)", "")));
 		Assert.Equal(1, Data.GetIntData(TutorialKey.TutorialAllClear));
 		Assert.Equal((int)Tutorial_Equipment.TutorialStepTypes.End, Data.GetIntData(DataKey.TutorialStepType));
 	}

@@ -113,10 +113,12 @@ public class RuntimeTests
 		States.ChangeState(UIStateManager.UI_STATE.STATE_INTRO);
 		States.ActionEvent(UIStateManager.UI_ACTION.ACTION_BACK);
 		Assert.Equal(UIStateManager.UI_STATE.STATE_INTRO, States.FSM.Current_State);
-		States.ActionEvent(UIStateManager.UI_ACTION.ACTION_NEXT);
+		World.Run(0.1f);
 		Assert.Equal(UIStateManager.UI_STATE.STATE_CHARACTERSELECT, States.FSM.Current_State);
 		States.ActionEvent(UIStateManager.UI_ACTION.ACTION_NEXT);
 		Assert.Equal(UIStateManager.UI_STATE.STATE_LOBBY, States.FSM.Current_State);
+		Assert.Equal(UI_PANEL.CHARACTERSELECT_PANEL, ui.curPanel);
+		World.Run(0.1f);
 		Assert.Equal(UI_PANEL.Lobby_PANEL, ui.curPanel);
 		States.ActionEvent(UIStateManager.UI_ACTION.ACTION_NEXT);
 		Assert.Equal(UIStateManager.UI_STATE.STATE_STAGESELECT, States.FSM.Current_State);
@@ -124,6 +126,7 @@ public class RuntimeTests
 		Assert.Equal(UIStateManager.UI_STATE.STATE_LOBBY, States.FSM.Current_State);
 		States.ActionEvent(UIStateManager.UI_ACTION.ACTION_NEXT);
 		States.ActionEvent(UIStateManager.UI_ACTION.ACTION_NEXT);
+		World.Run(0.1f);
 		Assert.Equal(UI_PANEL.LOADING_PANEL, ui.curPanel);
 		States.ActionEvent(UIStateManager.UI_ACTION.ACTION_INFINITY);
 		Assert.Equal(UI_PANEL.MAINGAME_PANEL, ui.curPanel);
