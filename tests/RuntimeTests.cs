@@ -59,6 +59,31 @@ public class RuntimeTests
 	}
 
 	[Fact]
+	public void SavesWrittenBeforeAQuitAreReadBackByTheNextStart()
+	{
+		string file = System.IO.Path.GetTempFileName();
+		try
+		{
+			World.Reset();
+			PlayerPrefs.Open(file);
+			new GameObject("Main").AddComponent<GameStart>();
+			World.Run(1);
+			World.Tap(Screen + "UICharacterSelectPanel/m_OkBtn");
+			Engine.Quit();
+
+			World.Reset();
+			PlayerPrefs.Open(file);
+			new GameObject("Main").AddComponent<GameStart>();
+			World.Run(1);
+			Assert.Equal(UIStateManager.UI_STATE.STATE_LOBBY, States.FSM.Current_State);
+		}
+		finally
+		{
+			System.IO.File.Delete(file);
+		}
+	}
+
+	[Fact]
 	public void GuideFinishedPlayerIsNotNew()
 	{
 		World.Reset();
