@@ -31,11 +31,12 @@ public static class Program
 					break;
 				case "slide":
 					int last = argument.LastIndexOf(' ');
-					GameObject bar = last < 0 ? null : GameObject.Find(argument.Substring(0, last));
-					if (bar == null || bar.GetComponent<UIScrollBar>() == null)
+					GameObject go = last < 0 ? null : GameObject.Find(argument.Substring(0, last));
+					UIScrollBar bar = go != null ? go.GetComponent<UIScrollBar>() : null;
+					if (bar == null)
 						Console.WriteLine("not found: " + argument);
 					else
-						bar.GetComponent<UIScrollBar>().value = float.Parse(argument.Substring(last + 1), CultureInfo.InvariantCulture);
+						bar.value = float.Parse(argument.Substring(last + 1), CultureInfo.InvariantCulture);
 					Engine.Run(SettleSeconds);
 					break;
 				case "show":

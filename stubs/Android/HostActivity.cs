@@ -30,8 +30,9 @@ public class HostActivity
 		foreach (string line in File.ReadAllLines(file))
 		{
 			int equals = line.IndexOf('=');
-			string value = equals < 0 ? "" : line.Substring(equals + 1).Trim();
-			switch (equals < 0 ? "" : line.Substring(0, equals).Trim())
+			if (equals < 0) continue;
+			string value = line.Substring(equals + 1).Trim();
+			switch (line.Substring(0, equals).Trim())
 			{
 				case "LoginData": LoginData = value; break;
 				case "AdRuleData": AdRuleData = value; break;

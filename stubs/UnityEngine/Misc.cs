@@ -1,6 +1,6 @@
 // Stand-in for the rest of the engine the game touches: Debug (to the console), PlayerPrefs (in
-// memory, or kept in the file that the host's part opens), AudioSource/AudioClip (volume and play state, no sound), Shader, Material, Collider,
-// BoxCollider and the serialization attributes.
+// memory, or kept in the file that the host's part opens), AudioSource/AudioClip (volume and play
+// state, no sound), Shader, Material, Collider, BoxCollider and the serialization attributes.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
