@@ -64,12 +64,13 @@ public class UIEquipItemPickPanel : UIPanelBase
 		// m_TicketObjects, m_CountLabels and m_useJewel must be at least this long or the loop
 		// throws.
 		int m_TicketyCount = m_TickeyKeys.Length;
-		// Allocated once and never written here, so every entry stays false.
+		// Records per kind whether a ticket is held; a draw spends that ticket before any gems.
 		if(m_isTickets == null){
 			m_isTickets = new bool[m_TicketyCount];
 		}
 		for(int i = 0; i < m_TicketyCount; i++){
 			int ticketsCount = mData.GetIntData(m_TickeyKeys[i]);
+			m_isTickets[i] = ticketsCount > 0;
 			m_TicketObjects[i].SetActive(ticketsCount > 0);
 			m_CountLabels[i].text = (ticketsCount>0)? ticketsCount.ToString() : m_useJewel[i].ToString();
 		}
@@ -123,12 +124,12 @@ public class UIEquipItemPickPanel : UIPanelBase
 			Singleton<DataManager>.instance.SaveData(m_TickeyKeys[tickKeyIndex], 0);
 		}
 		else{
-			// The ticket branch only subtracts one ticket; the result panel opens only in the gem
-			// branch.
+			// A held ticket is spent; otherwise the gems are, when there are enough. Either opens
+			// the result panel.
 			if(m_isTickets[tickKeyIndex]){
 				Singleton<DataManager>.instance.AddIntData(m_TickeyKeys[tickKeyIndex] , -1);
 			}
-			else if(Singleton<PlayerAccountManager>.instance.isEnoughJewel(m_useJewel[tickKeyIndex])){
+			if(m_isTickets[tickKeyIndex] || Singleton<PlayerAccountManager>.instance.isEnoughJewel(m_useJewel[tickKeyIndex])){
 				UIPanelBase mEquipPanel = Immortal<UIManager>.instance.ShowPanel(tPanel, false);
 				if(mEquipPanel){
 					mEquipPanel.SendMessage("setQuality", isQuality , SendMessageOptions.DontRequireReceiver);

@@ -121,7 +121,7 @@ public class GachaTests
 	}
 
 	[Fact]
-	public void ButtonNamePicksTheTicketAndTheTutorialSpendsTicketsWhereOthersSpendGems()
+	public void ButtonNamePicksTheTicketTheTutorialZeroesItAndOtherDrawsSpendATicketBeforeGems()
 	{
 		World.Reset();
 		Singleton<Platform>.instance.tutorial = true;
@@ -142,9 +142,13 @@ public class GachaTests
 
 		Singleton<Platform>.instance.tutorial = false;
 		World.Tap(Pick + "ArmorNormal");
-		Assert.Equal(45, Jewel);
-		Assert.Equal(1, Data.GetIntData(DataKey.ArmorTicketN));
+		Assert.Equal(50, Jewel);
+		Assert.Equal(0, Data.GetIntData(DataKey.ArmorTicketN));
 		Assert.Equal(2, ResultPanels);
+		Assert.Equal("5", Text(Pick + "m_CountLabels0"));
+		World.Tap(Pick + "ArmorNormal");
+		Assert.Equal(45, Jewel);
+		Assert.Equal(3, ResultPanels);
 	}
 
 	[Fact]
