@@ -30,7 +30,7 @@ public class UIPanelBase : MonoBehaviour
 
 	protected virtual void PopupClose(GameObject go)
 	{
-		Destroy(go);
+		Destroy(gameObject);
 	}
 
 	public void AnimationEndSuccess()

@@ -203,6 +203,10 @@ public class LobbyTests
 		World.Tap(Screen + "UIOptionPanel/quitBtn");
 		Assert.Contains("MoreGame", HostActivity.Current.Log);
 		Assert.Contains("ExitGame", HostActivity.Current.Log);
+
+		World.Tap(Screen + "UIOptionPanel/popupCloseBtn");
+		World.Run(0.1f);
+		Assert.Null(World.Find(Screen + "UIOptionPanel"));
 	}
 
 	[Fact]
