@@ -60,6 +60,11 @@ public class PlayerAccountManager : Singleton<PlayerAccountManager>
 		return Spend(DataKey.Jewel, count);
 	}
 
+	public bool isEnoughMoney(int count)
+	{
+		return Spend(DataKey.Money, count);
+	}
+
 	// Spends count when there is enough; otherwise nothing is spent.
 	private bool Spend(string key, int count)
 	{

@@ -1,5 +1,4 @@
 using UnityEngine;
-using DRARITECGLOBAL_COMMON;
 
 /// <summary>
 /// The level-up window: the next level and its cost in money. It raises the selected character
@@ -56,11 +55,8 @@ public class UICharacterLevelUpPanel : UIPanelBase
 			return;
 		}
 
-		DataManager dataManager = Singleton<DataManager>.instance;
-		int money = dataManager.GetIntData(DataKey.Money);
-		if (money >= m_Cost)
+		if (Singleton<PlayerAccountManager>.instance.isEnoughMoney(m_Cost))
 		{
-			dataManager.SetIntData(DataKey.Money, money - m_Cost);
 			PayResult(true);
 			return;
 		}
@@ -86,9 +82,7 @@ public class UICharacterLevelUpPanel : UIPanelBase
 	{
 		if (result)
 		{
-			DataManager dataManager = Singleton<DataManager>.instance;
-			string levelKey = string.Format(DataKey.Level, Singleton<PlayerAccountManager>.instance.SelectCharName);
-			dataManager.SaveData(levelKey, dataManager.GetIntData(levelKey) + 1);
+			Singleton<PlayerAccountManager>.instance.CharacterLevel++;
 			Singleton<CommandManager>.instance.Excute(UILobbyPanel.LobbyPanelUpdate);
 		}
 		else

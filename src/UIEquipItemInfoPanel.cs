@@ -73,11 +73,8 @@ public class UIEquipItemInfoPanel : UIPanelBase
 
 	public void Strengthen()
 	{
-		DataManager dataManager = Singleton<DataManager>.instance;
-		int money = dataManager.GetIntData(DataKey.Money);
-		if (money >= StrengthenCost)
+		if (Singleton<PlayerAccountManager>.instance.isEnoughMoney(StrengthenCost))
 		{
-			dataManager.SetIntData(DataKey.Money, money - StrengthenCost);
 			PayResult(true);
 			return;
 		}
