@@ -39,8 +39,7 @@ public class GachaTests
 	{
 		World.Reset();
 		Data.SaveData(TutorialKey.CharacterSelectComplete, 1);
-		new GameObject("Main").AddComponent<GameStart>();
-		World.Run(1);
+		World.Launch();
 		World.Tap(Screen + "UILobbyPanel/mLobbyInfo/Gacha");
 		World.Run(0.1f);
 	}

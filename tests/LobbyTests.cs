@@ -41,8 +41,7 @@ public class LobbyTests
 		Data.SaveData(DataKey.TutorialStepType, (int)Tutorial_Equipment.TutorialStepTypes.End);
 		Data.SaveData(DataKey.NewAllGameInfoOnlyOnceInit, 1);
 		Data.SaveData(string.Format(DataKey.Level, "joun"), jounLevel);
-		new GameObject("Main").AddComponent<GameStart>();
-		World.Run(1);
+		World.Launch();
 	}
 
 	internal static void StartInLobby(int jounLevel = 1)

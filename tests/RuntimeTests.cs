@@ -36,8 +36,7 @@ public class RuntimeTests
 		World.Reset();
 		HostActivity.Current.AdRuleData = "0|30|20|40";
 		HostActivity.Current.AdPositionData = "5|6|7|8|9";
-		new GameObject("Main").AddComponent<GameStart>();
-		World.Run(1);
+		World.Launch();
 
 		Platform platform = Singleton<Platform>.instance;
 		Assert.Contains("InitializeSms", HostActivity.Current.Log);
@@ -66,15 +65,13 @@ public class RuntimeTests
 		{
 			World.Reset();
 			PlayerPrefs.Open(file);
-			new GameObject("Main").AddComponent<GameStart>();
-			World.Run(1);
+			World.Launch();
 			World.Tap(Screen + "UICharacterSelectPanel/m_OkBtn");
 			Engine.Quit();
 
 			World.Reset();
 			PlayerPrefs.Open(file);
-			new GameObject("Main").AddComponent<GameStart>();
-			World.Run(1);
+			World.Launch();
 			Assert.Equal(UIStateManager.UI_STATE.STATE_LOBBY, States.FSM.Current_State);
 		}
 		finally
@@ -88,8 +85,7 @@ public class RuntimeTests
 	{
 		World.Reset();
 		Singleton<DataManager>.instance.SaveData(DataKey.TutorialStepType, (int)Tutorial_Equipment.TutorialStepTypes.End);
-		new GameObject("Main").AddComponent<GameStart>();
-		World.Run(1);
+		World.Launch();
 		Assert.False(Singleton<Platform>.instance.tutorial);
 	}
 

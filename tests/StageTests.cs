@@ -29,8 +29,7 @@ public class StageTests
 		Data.SaveData(TutorialKey.CharacterSelectComplete, 1);
 		Data.SaveData(DataKey.BeforePlayGame, beforePlayGame);
 		Data.SaveData(DataKey.ClearStage, clearStage);
-		new GameObject("Main").AddComponent<GameStart>();
-		World.Run(1);
+		World.Launch();
 		World.Tap(Screen + "UILobbyPanel/PlayerInfo/OhterInfo/Button/Start");
 		World.Run(0.5f);
 	}

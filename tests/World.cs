@@ -53,6 +53,12 @@ static class World
 	public static void Start()
 	{
 		Reset();
+		Launch();
+	}
+
+	// Starts the game on what the saves hold now, as the example does.
+	public static void Launch()
+	{
 		new GameObject("Main").AddComponent<GameStart>();
 		Run(1f);
 	}
