@@ -875,10 +875,9 @@ public class Tutorial_Equipment : MonoBehaviour
 
     void Update()
     {
-        // Any touch, or a new mouse click, counts as "tap to continue". A touch that is held fires
-        // on every frame, but each branch moves to a step this method does not handle, so one tap
-        // advances only once.
-        if (Input.touchCount > 0 || Input.GetMouseButtonDown(0)) //手指在屏幕上，或鼠标在点击，就为一个动态，防止冲突
+        // A touch as it begins, or a new mouse click, counts as "tap to continue", so a touch that
+        // is held advances only once.
+        if ((Input.touchCount > 0 && Input.GetTouch(0).phase == TouchPhase.Began) || Input.GetMouseButtonDown(0)) //手指在屏幕上，或鼠标在点击，就为一个动态，防止冲突
         {
             if (DTankTutorialStep != DTankTutorialSteps.End)
             {

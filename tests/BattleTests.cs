@@ -178,7 +178,10 @@ public class BattleTests
 
 		Tutorial_Equipment.DTankTutorialStep = Tutorial_Equipment.DTankTutorialSteps.HitPoint1;
 		Tutorial_Equipment.DTankTutorialNext();
-		TapScreen();
+		Input.touchCount = 1;
+		World.Run(0.5f);
+		Assert.Equal(Tutorial_Equipment.DTankTutorialSteps.HitPoint4, Tutorial_Equipment.DTankTutorialStep);
+		Input.touchCount = 0;
 		TapScreen();
 		TapScreen();
 		Assert.Equal(Tutorial_Equipment.DTankTutorialSteps.HitPoint8, Tutorial_Equipment.DTankTutorialStep);

@@ -144,6 +144,7 @@ namespace UnityEngine
 				foreach (Object obj in pending) DestroyNow(obj);
 			}
 			Input.m_MouseDown.Clear();
+			Input.m_TouchBegan = false;
 		}
 
 		static void DestroyNow(Object obj)
@@ -370,8 +371,20 @@ namespace UnityEngine
 	public static class Input
 	{
 		internal static HashSet<int> m_MouseDown = new HashSet<int>();
+		internal static bool m_TouchBegan;
+		static int s_TouchCount;
 
-		public static int touchCount { get; set; }
+		// A touch put down begins on the next frame and is stationary on the frames after it.
+		public static int touchCount
+		{
+			get { return s_TouchCount; }
+			set { s_TouchCount = value; m_TouchBegan = value > 0; }
+		}
+
+		public static Touch GetTouch(int index)
+		{
+			return new Touch { phase = m_TouchBegan ? TouchPhase.Began : TouchPhase.Stationary };
+		}
 
 		public static bool GetMouseButtonDown(int button)
 		{
@@ -383,5 +396,16 @@ namespace UnityEngine
 			if (down) m_MouseDown.Add(button);
 			else m_MouseDown.Remove(button);
 		}
+	}
+
+	public struct Touch
+	{
+		public TouchPhase phase;
+	}
+
+	public enum TouchPhase
+	{
+		Began,
+		Stationary,
 	}
 }
