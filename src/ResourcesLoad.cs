@@ -58,6 +58,7 @@ public sealed class ResourcesLoad : MonoBehaviour
         #endregion
 
 		GameObject customTimeObj = new GameObject("CustomTimeManager");
+        if (GameObject.Find("Physics2DManager")) Destroy(GameObject.Find("Physics2DManager"));
         GameObject phsy2DObj = new GameObject("Physics2DManager");
         DontDestroyOnLoad(phsy2DObj);
 

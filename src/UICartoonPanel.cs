@@ -34,6 +34,7 @@ public class UICartoonPanel : UIPanelBase
 		if(MAXCartoonCount == currentCount)
 		{
 			gameStartButton.gameObject.SetActive(false);
+			nextButton.gameObject.SetActive(false);
 			currentTween.onFinished.Add(new EventDelegate(nextEvent));
 
 		}

@@ -227,7 +227,7 @@ public class UICharacterSelectPanel : UIPanelBase {
     
     void PlayAttackAni()
     {
-        if(m_strAnimationBaseString == "Jangbi")
+        if(m_strAnimationBaseString == "jangbi")
         {
             Immortal<AudioManager>.instance.PlaySound(string.Format("Punch0{0}", 1), false);
         }else
@@ -259,7 +259,7 @@ public class UICharacterSelectPanel : UIPanelBase {
                 num2 = 2;
             }
             
-            if(m_strAnimationBaseString == "Jangbi")
+            if(m_strAnimationBaseString == "jangbi")
             {
 
                 Immortal<AudioManager>.instance.PlaySound(string.Format("Punch0{0}", num), false);

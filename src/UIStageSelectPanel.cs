@@ -345,8 +345,8 @@ public class UIStageSelectPanel : UIPanelBase
             }
             if (questPanel != null)
             {
-                questPanel = null;
                 Destroy(questPanel);
+                questPanel = null;
             }
         }
         else
@@ -401,8 +401,8 @@ public class UIStageSelectPanel : UIPanelBase
             }
             if (questPanel != null)
             {
-                questPanel = null;
                 Destroy(questPanel);
+                questPanel = null;
             }
         }
         else
@@ -433,8 +433,8 @@ public class UIStageSelectPanel : UIPanelBase
         }
         if (questPanel != null)
         {
-            questPanel = null;
             Destroy(questPanel);
+            questPanel = null;
 
         }
     }
@@ -454,8 +454,8 @@ public class UIStageSelectPanel : UIPanelBase
 
         if (questPanel != null)
         {
-            questPanel = null;
             Destroy(questPanel);
+            questPanel = null;
         }
     }
 
@@ -884,8 +884,8 @@ public class UIStageSelectPanel : UIPanelBase
                 }
                 if (questPanel != null)
                 {
-                    questPanel = null;
                     Destroy(questPanel);
+                    questPanel = null;
                 }
             }
             else if (PluyginNotify.instance.payType == PluyginNotify.PAY_TYPE.EQUIPMENTS_DISCOUNT)
