@@ -631,8 +631,8 @@ public class Tutorial_Equipment : MonoBehaviour
     #region 战斗内新手引导
 
     /// <summary>
-    /// Order matters. Update advances some steps on a tap by comparing against these values. Item
-    /// 19, End, is also written to storage as a plain number.
+    /// Order matters. Update advances some steps on a tap by comparing against these values. End is
+    /// also written to storage as its number.
     /// </summary>
     public enum DTankTutorialSteps
     {
@@ -935,10 +935,8 @@ public class Tutorial_Equipment : MonoBehaviour
                 {
                     ControlGame(true);
                     DTankTutorialStep = DTankTutorialSteps.End;
-                    // 19 is (int)DTankTutorialSteps.End (None 0, three text steps, ten hit points,
-                    // five fire points). It is stored so the battle hints are known to be
-                    // finished.
-                    Singleton<DataManager>.instance.SaveData(DRARITECGLOBAL_COMMON.DataKey.DTankTutorialSteps, 19);
+                    // It is stored so the battle hints are known to be finished.
+                    Singleton<DataManager>.instance.SaveData(DRARITECGLOBAL_COMMON.DataKey.DTankTutorialSteps, (int)DTankTutorialSteps.End);
                 }
             }
             

@@ -242,7 +242,7 @@ public class UICharacterSelectPanel : UIPanelBase {
 
     void AnimationCompleted(tk2dSpriteAnimator arg1, tk2dSpriteAnimationClip arg2)
     {
-        int num = (int)arg2.name[arg2.name.Length-1] -48 + 1;
+        int num = arg2.name[arg2.name.Length-1] - '0' + 1;
 
         if(num > 3)
         {

@@ -250,7 +250,7 @@ public class UILobbyInfo : MonoBehaviour
     void LockSkill(GameObject go)
     {
         int length = go.tag.Length;
-        int skillIndex = go.tag[length -1] - 49;
+        int skillIndex = go.tag[length -1] - '1';
 
         DataManager dataManager = Singleton<DataManager>.instance;
         List<DRARITECGLOBAL_COMMON.SkillInfo> skillInfo = dataManager.GetSkillInfoList(DRARITECGLOBAL_COMMON.PlayerCharacterType.None);
@@ -309,7 +309,7 @@ public class UILobbyInfo : MonoBehaviour
     void openShop(GameObject go)
     {
         int length = go.tag.Length;
-        int type = go.tag[length - 1] - 48;
+        int type = go.tag[length - 1] - '0';
 
         Singleton<Platform>.instance.GetAdPoints();
         int point = Platform.points;

@@ -319,11 +319,11 @@ public class UILobbyPanel : UIPanelBase
 			string equipname = Singleton<DataManager>.instance.GetEquipItemName(l[i]);
 			int level = Singleton<DataManager>.instance.GetIntData(string.Format(DRARITECGLOBAL_COMMON.DataKey.Level,equipname));
 			
-			// current is the highest quality (miValue[16]) among owned items; the result is the
-			// item one quality higher, or -1 if none.
-			if(level >= 1 && info.miValue[16] > current)
+			// current is the highest quality among owned items; the result is the item one quality
+			// higher, or -1 if none.
+			if(level >= 1 && info.miValue[(int)equipIteminfomation.Quality] > current)
 			{
-				current = info.miValue[16];
+				current = info.miValue[(int)equipIteminfomation.Quality];
 			}
 		}
 		
@@ -331,10 +331,10 @@ public class UILobbyPanel : UIPanelBase
 		{	
 
 			info = Singleton<DataManager>.instance.GetEquipItemInfo(l[i],1);
-			if(info.miValue[16] == current + 1)
+			if(info.miValue[(int)equipIteminfomation.Quality] == current + 1)
 			{
 				info = Singleton<DataManager>.instance.GetEquipItemInfo(l[i],1);
-				Debug.Log(info.ViewName + " Quality:" + info.miValue[16] + " Quality_Price:" + info.miValue[17]);
+				Debug.Log(info.ViewName + " Quality:" + info.miValue[(int)equipIteminfomation.Quality] + " Quality_Price:" + info.miValue[(int)equipIteminfomation.QualityPrice]);
 				return l[i];
 			}
 		}

@@ -121,8 +121,8 @@ public class UIPopUpPanel_Buy3Equips : UIPanelBase
             m_AnimatorCharacterWeapon.Sprite.atlas = atlas;
             m_AnimatorCharacter.namePrefix = str + "_Run";
 
-            // Unless miValue[12] is 10, the preview falls back to equipment entry 0 as the weapon.
-            if (weaponInfo.miValue[12] != 10) { weaponInfo = Singleton<EquipItemManager>.instance[0]; }
+            // Unless its level max is 10, the preview falls back to equipment entry 0 as the weapon.
+            if (weaponInfo.miValue[(int)equipIteminfomation.LevelMax] != 10) { weaponInfo = Singleton<EquipItemManager>.instance[0]; }
             WeaponChangeRunAnimation(weaponInfo);
         }
     }
