@@ -28,13 +28,11 @@ public class UIAsyncLoadingPanel : UIPanelBase {
 
     string Show_Tips()
     {
-        var contents = (Resources.Load("Tables/Tips") as TextAsset);
+        var contents = Resources.Load("Tables/Tips") as TextAsset;
         
         string[] strArray = contents.text.Split('|');
         
-        int index = 0;
-        
-        index = UnityEngine.Random.Range(0,strArray.Length);
+        int index = UnityEngine.Random.Range(0,strArray.Length);
         
         return strArray[index];
         

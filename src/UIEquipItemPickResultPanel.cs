@@ -98,12 +98,10 @@ public class UIEquipItemPickResultPanel : UIPanelBase {
 			// Quality draws use the base gacha id plus 2.
 			m_ItemInfo = Singleton<DataManager>.instance.EquipGachaResult(14000001 + (m_isQuality ? 2 : 0));
 		}
-		UISprite m_LevelUpBaseIcon_sprite = m_LevelUpBaseIcon;
-
 		m_EquipIcon.spriteName
 		= m_EquipIcon2.spriteName
 		= m_LevelUpAddIcon.spriteName
-		= m_LevelUpBaseIcon_sprite.spriteName
+		= m_LevelUpBaseIcon.spriteName
 			= m_ItemInfo.iconName;
 		m_ItemName.text = m_ItemInfo.ViewName;
 		m_NextInfo.EquipInit(21, m_ItemInfo);

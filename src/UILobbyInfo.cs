@@ -99,7 +99,7 @@ public class UILobbyInfo : MonoBehaviour
         
         m_UserLv.text = info.Level.ToString();
 
-        float gaugePer = (float)userExp / (float)info.Exp;
+        float gaugePer = (float)userExp / info.Exp;
         gaugePer = gaugePer > 1 ? 1f : gaugePer;
         m_ExpGauges.fillAmount = gaugePer;
 

@@ -333,7 +333,6 @@ public class UILobbyPanel : UIPanelBase
 			info = Singleton<DataManager>.instance.GetEquipItemInfo(l[i],1);
 			if(info.miValue[(int)equipIteminfomation.Quality] == current + 1)
 			{
-				info = Singleton<DataManager>.instance.GetEquipItemInfo(l[i],1);
 				Debug.Log(info.ViewName + " Quality:" + info.miValue[(int)equipIteminfomation.Quality] + " Quality_Price:" + info.miValue[(int)equipIteminfomation.QualityPrice]);
 				return l[i];
 			}

@@ -69,7 +69,7 @@ public class UIStageSelectPanel : UIPanelBase
         GameObject _allocated = Immortal<ResourceManager>.instance.LoadPrefap(zero, m_ScrollView.gameObject, Vector3.zero, Vector3.zero);
         UIStageBar _tmpBar = _allocated.GetComponent<UIStageBar>();
         if (_tmpBar)
-            _tmpBar.SetTutorialChapter(0, 1, new UIEventListener.VoidDelegate(MapInfo));
+            _tmpBar.SetTutorialChapter(0, 1, MapInfo);
         
 
         UnityEngine.Object one = Resources.Load(NGUIResourcesPath.NGUIItemPath + "StageBar");
@@ -79,7 +79,7 @@ public class UIStageSelectPanel : UIPanelBase
 
             _tmpBar = _allocated.GetComponent<UIStageBar>();
             if (_tmpBar)
-                _tmpBar.SetChapter(i + 1, new UIEventListener.VoidDelegate(MapInfo));
+                _tmpBar.SetChapter(i + 1, MapInfo);
         }
         System.GC.Collect();//释放
         Resources.UnloadUnusedAssets();
@@ -479,8 +479,7 @@ public class UIStageSelectPanel : UIPanelBase
     private int GetNextEquip(equipitemType _key)
     {
         string _equipName = UtilManager.EnumToString(_key);
-        List<int> allEquipList;
-        allEquipList = Singleton<DataManager>.instance.GetIDList(_equipName);
+        List<int> allEquipList = Singleton<DataManager>.instance.GetIDList(_equipName);
 
         if (allEquipList == null)
             allEquipList = Singleton<DataManager>.instance.GetIDList(string.Format("{0}_{1}", _equipName, Singleton<PlayerAccountManager>.instance.SelectCharName));
@@ -508,7 +507,6 @@ public class UIStageSelectPanel : UIPanelBase
             equipInfo = Singleton<DataManager>.instance.GetEquipItemInfo(allEquipList[i]);
             if (equipInfo.miValue[(int)equipIteminfomation.Quality] == (maxLevelQuality + 1))
             {
-                equipInfo = Singleton<DataManager>.instance.GetEquipItemInfo(allEquipList[i]);
                 Debug.Log(equipInfo.ViewName + " Quality:" + equipInfo.miValue[(int)equipIteminfomation.Quality] + " Quality_Price:" + equipInfo.miValue[(int)equipIteminfomation.QualityPrice]);
                 return allEquipList[i];
             }
@@ -646,7 +644,7 @@ public class UIStageSelectPanel : UIPanelBase
         GameObject _allocated = Immortal<ResourceManager>.instance.LoadPrefap(zero, m_ScrollView.gameObject, Vector3.zero, Vector3.zero);
         UIStageBar _tmpBar = _allocated.GetComponent<UIStageBar>();
         if (_tmpBar)
-            _tmpBar.SetTutorialChapter(0, 1, new UIEventListener.VoidDelegate(MapInfo));
+            _tmpBar.SetTutorialChapter(0, 1, MapInfo);
 
 
         UnityEngine.Object one = Resources.Load(NGUIResourcesPath.NGUIItemPath + "StageBar");
@@ -656,7 +654,7 @@ public class UIStageSelectPanel : UIPanelBase
 
             _tmpBar = _allocated.GetComponent<UIStageBar>();
             if (_tmpBar)
-                _tmpBar.SetChapter(i + 1, new UIEventListener.VoidDelegate(MapInfo));
+                _tmpBar.SetChapter(i + 1, MapInfo);
         }
     }
 
