@@ -118,8 +118,8 @@ public class Tutorial_Equipment : MonoBehaviour
         Destroy(background.transform.Find("Label_text").gameObject);
 
         //设置手指
-        GameObject go = Resources.Load(DRARITECGLOBAL_COMMON.NGUIResourcesPath.NGUIPayPanelPath + "Finger", typeof(GameObject)) as GameObject;
-        finger = Instantiate(go) as GameObject;
+        GameObject fingerPrefab = Resources.Load(DRARITECGLOBAL_COMMON.NGUIResourcesPath.NGUIPayPanelPath + "Finger", typeof(GameObject)) as GameObject;
+        finger = Instantiate(fingerPrefab) as GameObject;
 
         // The clone becomes a child of the overlay, so destroying the overlay in
         // ReductionTutorialBtn also removes the clone and its finger.
@@ -285,8 +285,8 @@ public class Tutorial_Equipment : MonoBehaviour
             SetTutorialStep(TutorialSteps.Armor_6);
             SetTutorialGuidStep(GameObject.Find("Table/LobbyEquipBar/Button/Bar"), new Vector3(-530.2f, 204.4f, 0));
 
-            GameObject go3 = GameObject.Find("Table/LobbyEquipBar/Sprite/icon");
-            GameObject back_icon = Instantiate(go3) as GameObject;
+            GameObject barIcon = GameObject.Find("Table/LobbyEquipBar/Sprite/icon");
+            GameObject back_icon = Instantiate(barIcon) as GameObject;
             // The icon copy goes under the overlay, so it is destroyed with the overlay when the
             // bar clone is clicked.
             back_icon.transform.parent = background.transform;
@@ -295,12 +295,12 @@ public class Tutorial_Equipment : MonoBehaviour
             back_icon.transform.localPosition = new Vector3(-471.9f, 203.37f, 0);
             back_icon.transform.localScale = Vector3.one;
 
-            GameObject finger2 = Resources.Load(DRARITECGLOBAL_COMMON.NGUIResourcesPath.NGUIPayPanelPath + "Finger", typeof(GameObject)) as GameObject;
-            GameObject _finger2 = Instantiate(finger2) as GameObject;
-            _finger2.SetActive(true);
-            _finger2.transform.parent = back_icon.transform;
-            _finger2.transform.localPosition = Vector2.zero;
-            _finger2.transform.localScale = Vector3.one;
+            GameObject fingerPrefab = Resources.Load(DRARITECGLOBAL_COMMON.NGUIResourcesPath.NGUIPayPanelPath + "Finger", typeof(GameObject)) as GameObject;
+            GameObject iconFinger = Instantiate(fingerPrefab) as GameObject;
+            iconFinger.SetActive(true);
+            iconFinger.transform.parent = back_icon.transform;
+            iconFinger.transform.localPosition = Vector2.zero;
+            iconFinger.transform.localScale = Vector3.one;
         }
         #endregion
         else if (GetTutorialStep() == TutorialSteps.Armor_6)//点击“强化”的按钮
@@ -347,18 +347,18 @@ public class Tutorial_Equipment : MonoBehaviour
                 SetTutorialStep(TutorialSteps.Armor_6);
                 SetTutorialGuidStep(GameObject.Find("Table/LobbyEquipBar/Button/Bar"), new Vector3(-530.2f, 204.4f, 0));
 
-                GameObject go3_1 = GameObject.Find("Table/LobbyEquipBar/Sprite/icon");
-                GameObject back_icon1 = Instantiate(go3_1) as GameObject;
-                back_icon1.transform.parent = background.transform;
-                back_icon1.transform.localPosition = new Vector3(-471.9f, 203.37f, 0);
-                back_icon1.transform.localScale = Vector3.one;
+                GameObject barIcon = GameObject.Find("Table/LobbyEquipBar/Sprite/icon");
+                GameObject back_icon = Instantiate(barIcon) as GameObject;
+                back_icon.transform.parent = background.transform;
+                back_icon.transform.localPosition = new Vector3(-471.9f, 203.37f, 0);
+                back_icon.transform.localScale = Vector3.one;
 
-                GameObject finger2_1 = Resources.Load(DRARITECGLOBAL_COMMON.NGUIResourcesPath.NGUIPayPanelPath + "Finger", typeof(GameObject)) as GameObject;
-                GameObject _finger2_1 = Instantiate(finger2_1) as GameObject;
-                _finger2_1.SetActive(true);
-                _finger2_1.transform.parent = back_icon1.transform;
-                _finger2_1.transform.localPosition = Vector2.zero;
-                _finger2_1.transform.localScale = Vector3.one;
+                GameObject fingerPrefab = Resources.Load(DRARITECGLOBAL_COMMON.NGUIResourcesPath.NGUIPayPanelPath + "Finger", typeof(GameObject)) as GameObject;
+                GameObject iconFinger = Instantiate(fingerPrefab) as GameObject;
+                iconFinger.SetActive(true);
+                iconFinger.transform.parent = back_icon.transform;
+                iconFinger.transform.localPosition = Vector2.zero;
+                iconFinger.transform.localScale = Vector3.one;
             }
             else if (GetTutorialStep() == TutorialSteps.Armor_6)
             {
@@ -473,18 +473,18 @@ public class Tutorial_Equipment : MonoBehaviour
                 // lookup tied to the lobby's own list.
                 SetTutorialGuidStep(GameObject.Find("UILobbyPanel/ListView/ListBG/EquipList/Table/LobbyEquipBar/Button/Bar"), new Vector3(-530.2f, 204.4f, 0));
 
-                GameObject go3 = GameObject.Find("EquipList/Table/LobbyEquipBar/Sprite/icon");
-                GameObject back_icon = Instantiate(go3) as GameObject;
+                GameObject barIcon = GameObject.Find("EquipList/Table/LobbyEquipBar/Sprite/icon");
+                GameObject back_icon = Instantiate(barIcon) as GameObject;
                 back_icon.transform.parent = background.transform;
                 back_icon.transform.localPosition = new Vector3(-471.9f, 203.37f, 0);
                 back_icon.transform.localScale = Vector3.one;
 
-                GameObject finger2 = Resources.Load(DRARITECGLOBAL_COMMON.NGUIResourcesPath.NGUIPayPanelPath + "Finger", typeof(GameObject)) as GameObject;
-                GameObject _finger2 = Instantiate(finger2) as GameObject;
-                _finger2.SetActive(true);
-                _finger2.transform.parent = back_icon.transform;
-                _finger2.transform.localPosition = Vector2.zero;
-                _finger2.transform.localScale = Vector3.one;
+                GameObject fingerPrefab = Resources.Load(DRARITECGLOBAL_COMMON.NGUIResourcesPath.NGUIPayPanelPath + "Finger", typeof(GameObject)) as GameObject;
+                GameObject iconFinger = Instantiate(fingerPrefab) as GameObject;
+                iconFinger.SetActive(true);
+                iconFinger.transform.parent = back_icon.transform;
+                iconFinger.transform.localPosition = Vector2.zero;
+                iconFinger.transform.localScale = Vector3.one;
             }
             else if (GetTutorialStep() == TutorialSteps.Weapon_2)
             {
@@ -581,18 +581,18 @@ public class Tutorial_Equipment : MonoBehaviour
 
                 SetTutorialGuidStep(GameObject.Find("UILobbyPanel/ListView/ListBG/EquipList/Table/LobbyEquipBar/Button/Bar"), new Vector3(-530.2f, 204.4f, 0));
 
-                GameObject go3 = GameObject.Find("EquipList/Table/LobbyEquipBar/Sprite/icon");
-                GameObject back_icon = Instantiate(go3) as GameObject;
+                GameObject barIcon = GameObject.Find("EquipList/Table/LobbyEquipBar/Sprite/icon");
+                GameObject back_icon = Instantiate(barIcon) as GameObject;
                 back_icon.transform.parent = background.transform;
                 back_icon.transform.localPosition = new Vector3(-471.9f, 203.37f, 0);
                 back_icon.transform.localScale = Vector3.one;
 
-                GameObject finger2 = Resources.Load(DRARITECGLOBAL_COMMON.NGUIResourcesPath.NGUIPayPanelPath + "Finger", typeof(GameObject)) as GameObject;
-                GameObject _finger2 = Instantiate(finger2) as GameObject;
-                _finger2.SetActive(true);
-                _finger2.transform.parent = back_icon.transform;
-                _finger2.transform.localPosition = Vector2.zero;
-                _finger2.transform.localScale = Vector3.one;
+                GameObject fingerPrefab = Resources.Load(DRARITECGLOBAL_COMMON.NGUIResourcesPath.NGUIPayPanelPath + "Finger", typeof(GameObject)) as GameObject;
+                GameObject iconFinger = Instantiate(fingerPrefab) as GameObject;
+                iconFinger.SetActive(true);
+                iconFinger.transform.parent = back_icon.transform;
+                iconFinger.transform.localPosition = Vector2.zero;
+                iconFinger.transform.localScale = Vector3.one;
             }
             else if (GetTutorialStep() == TutorialSteps.Treasure_2)
             {
@@ -711,10 +711,10 @@ public class Tutorial_Equipment : MonoBehaviour
             GameObject attack = GameObject.Find("UIRoot/UICamera/UIMainGamePanel/Button/AttackButton");
             attack.GetComponent<UIButton>().isEnabled = true;
 
-            GameObject finger = Resources.Load(DRARITECGLOBAL_COMMON.NGUIResourcesPath.NGUIPayPanelPath + "Finger", typeof(GameObject)) as GameObject;
+            GameObject fingerPrefab = Resources.Load(DRARITECGLOBAL_COMMON.NGUIResourcesPath.NGUIPayPanelPath + "Finger", typeof(GameObject)) as GameObject;
             // This is stored in the shared finger field so ControlGame(true) can destroy it when
             // play resumes.
-            Tutorial_Equipment.finger = Instantiate(finger) as GameObject;
+            Tutorial_Equipment.finger = Instantiate(fingerPrefab) as GameObject;
             Tutorial_Equipment.finger.transform.parent = attack.transform;
             Tutorial_Equipment.finger.SetActive(true);
             Tutorial_Equipment.finger.transform.localPosition = new Vector3(0, 0, 0);
@@ -741,8 +741,8 @@ public class Tutorial_Equipment : MonoBehaviour
             Jump.GetComponent<UIButton>().isEnabled = true;
             
 
-            GameObject finger = Resources.Load(DRARITECGLOBAL_COMMON.NGUIResourcesPath.NGUIPayPanelPath + "Finger", typeof(GameObject)) as GameObject;
-            Tutorial_Equipment.finger = Instantiate(finger) as GameObject;
+            GameObject fingerPrefab = Resources.Load(DRARITECGLOBAL_COMMON.NGUIResourcesPath.NGUIPayPanelPath + "Finger", typeof(GameObject)) as GameObject;
+            Tutorial_Equipment.finger = Instantiate(fingerPrefab) as GameObject;
             Tutorial_Equipment.finger.transform.parent = Jump.transform;
             Tutorial_Equipment.finger.SetActive(true);
             Tutorial_Equipment.finger.transform.localPosition = new Vector3(0, 0, 0);
@@ -795,8 +795,8 @@ public class Tutorial_Equipment : MonoBehaviour
             GameObject Super = GameObject.Find("UIRoot/UICamera/UIMainGamePanel/Button/SuperButton");
             Super.GetComponent<UIButton>().isEnabled = true;
 
-            GameObject finger = Resources.Load(DRARITECGLOBAL_COMMON.NGUIResourcesPath.NGUIPayPanelPath + "Finger", typeof(GameObject)) as GameObject;
-            Tutorial_Equipment.finger = Instantiate(finger) as GameObject;
+            GameObject fingerPrefab = Resources.Load(DRARITECGLOBAL_COMMON.NGUIResourcesPath.NGUIPayPanelPath + "Finger", typeof(GameObject)) as GameObject;
+            Tutorial_Equipment.finger = Instantiate(fingerPrefab) as GameObject;
             Tutorial_Equipment.finger.transform.parent = Super.transform;
             Tutorial_Equipment.finger.SetActive(true);
             Tutorial_Equipment.finger.transform.localPosition = new Vector3(0, 0, 0);
@@ -955,12 +955,12 @@ public class Tutorial_Equipment : MonoBehaviour
         
         ControlGame(false);
 
-        GameObject attack = GameObject.Find("UIRoot/UICamera/UIMainGamePanel/Button/JumpButton");
-        attack.GetComponent<UIButton>().isEnabled = true;
+        GameObject jump = GameObject.Find("UIRoot/UICamera/UIMainGamePanel/Button/JumpButton");
+        jump.GetComponent<UIButton>().isEnabled = true;
 
-        GameObject _finger = Resources.Load(DRARITECGLOBAL_COMMON.NGUIResourcesPath.NGUIPayPanelPath + "Finger", typeof(GameObject)) as GameObject;
-        finger = Instantiate(_finger) as GameObject;
-        finger.transform.parent = attack.transform;
+        GameObject fingerPrefab = Resources.Load(DRARITECGLOBAL_COMMON.NGUIResourcesPath.NGUIPayPanelPath + "Finger", typeof(GameObject)) as GameObject;
+        finger = Instantiate(fingerPrefab) as GameObject;
+        finger.transform.parent = jump.transform;
         finger.SetActive(true);
         finger.transform.localPosition = new Vector3(0, 0, 0);
         finger.transform.localScale = Vector3.one;
@@ -972,13 +972,13 @@ public class Tutorial_Equipment : MonoBehaviour
     /// true turns off all four battle buttons and false turns them on. Paths here start at
     /// UIMainGamePanel, while ControlGame starts at UIRoot.
     /// </summary>
-    public static void GrayAllButton(bool judge)
+    public static void GrayAllButton(bool isGray)
     {
         GameObject attack = GameObject.Find("UIMainGamePanel/Button/AttackButton");
         GameObject Jump = GameObject.Find("UIMainGamePanel/Button/JumpButton");
         GameObject Skill = GameObject.Find("UIMainGamePanel/Button/SkillButton");
         GameObject Super = GameObject.Find("UIMainGamePanel/Button/SuperButton");
-        if (judge)
+        if (isGray)
         {
             attack.GetComponent<UIButton>().isEnabled = false;
             Jump.GetComponent<UIButton>().isEnabled = false;

@@ -240,36 +240,36 @@ public class UICharacterSelectPanel : UIPanelBase {
         PlayAnimation(string.Format(m_strAction[1], 1));
     }
 
-    void AnimationCompleted(tk2dSpriteAnimator arg1, tk2dSpriteAnimationClip arg2)
+    void AnimationCompleted(tk2dSpriteAnimator animator, tk2dSpriteAnimationClip clip)
     {
-        int num = arg2.name[arg2.name.Length-1] - '0' + 1;
+        int nextAttack = clip.name[clip.name.Length-1] - '0' + 1;
 
-        if(num > 3)
+        if(nextAttack > 3)
         {
             PlayAnimation(m_strAction[0]);
         }else
         {
-            int num2 = 0;
+            int soundNumber = 0;
 
-            if(num == 2)
+            if(nextAttack == 2)
             {
-                num2 = 1;
+                soundNumber = 1;
             }else
             {
-                num2 = 2;
+                soundNumber = 2;
             }
             
             if(m_strAnimationBaseString == "jangbi")
             {
 
-                Immortal<AudioManager>.instance.PlaySound(string.Format("Punch0{0}", num), false);
+                Immortal<AudioManager>.instance.PlaySound(string.Format("Punch0{0}", nextAttack), false);
             }else
             {
-                Immortal<AudioManager>.instance.PlaySound(string.Format("Sword0{0}", num2), false);
+                Immortal<AudioManager>.instance.PlaySound(string.Format("Sword0{0}", soundNumber), false);
             }
 
-            Immortal<AudioManager>.instance.PlaySound(string.Format("{0}Voice0{1}", m_strAnimationBaseString, num2), false);
-            PlayAnimation(string.Format(m_strAction[1], num));
+            Immortal<AudioManager>.instance.PlaySound(string.Format("{0}Voice0{1}", m_strAnimationBaseString, soundNumber), false);
+            PlayAnimation(string.Format(m_strAction[1], nextAttack));
         }
     }
 

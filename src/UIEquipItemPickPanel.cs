@@ -63,12 +63,12 @@ public class UIEquipItemPickPanel : UIPanelBase
 		DataManager mData = Singleton<DataManager>.instance;
 		// m_TicketObjects, m_CountLabels and m_useJewel must be at least this long or the loop
 		// throws.
-		int m_TicketyCount = m_TickeyKeys.Length;
+		int ticketKindCount = m_TickeyKeys.Length;
 		// Records per kind whether a ticket is held; a draw spends that ticket before any gems.
 		if(m_isTickets == null){
-			m_isTickets = new bool[m_TicketyCount];
+			m_isTickets = new bool[ticketKindCount];
 		}
-		for(int i = 0; i < m_TicketyCount; i++){
+		for(int i = 0; i < ticketKindCount; i++){
 			int ticketsCount = mData.GetIntData(m_TickeyKeys[i]);
 			m_isTickets[i] = ticketsCount > 0;
 			m_TicketObjects[i].SetActive(ticketsCount > 0);

@@ -303,20 +303,20 @@ public class UILobbyPanel : UIPanelBase
 	//获取下一个顶级装备
 	private int GetNextEquip(equipitemType _key)
 	{
-		string k = UtilManager.EnumToString(_key);
+		string typeName = UtilManager.EnumToString(_key);
 		
-		List<int> l = Singleton<DataManager>.instance.GetIDList(k);
+		List<int> idList = Singleton<DataManager>.instance.GetIDList(typeName);
 		// Falls back to a list keyed by type and character name when no shared list exists.
-		if(l == null)
+		if(idList == null)
 		{
-			l = Singleton<DataManager>.instance.GetIDList(string.Format("{0}_{1}", k,Singleton<PlayerAccountManager>.instance.SelectCharName));
+			idList = Singleton<DataManager>.instance.GetIDList(string.Format("{0}_{1}", typeName,Singleton<PlayerAccountManager>.instance.SelectCharName));
 		}
 		EquipItemInfo info = null;
 		int current = 0;
-		for (int i = 0; i < l.Count; i++)
+		for (int i = 0; i < idList.Count; i++)
 		{
-			info = Singleton<DataManager>.instance.GetEquipItemInfo(l[i],1);
-			string equipname = Singleton<DataManager>.instance.GetEquipItemName(l[i]);
+			info = Singleton<DataManager>.instance.GetEquipItemInfo(idList[i],1);
+			string equipname = Singleton<DataManager>.instance.GetEquipItemName(idList[i]);
 			int level = Singleton<DataManager>.instance.GetIntData(string.Format(DRARITECGLOBAL_COMMON.DataKey.Level,equipname));
 			
 			// current is the highest quality among owned items; the result is the item one quality
@@ -327,14 +327,14 @@ public class UILobbyPanel : UIPanelBase
 			}
 		}
 		
-		for (int i = 0; i < l.Count; i++)
+		for (int i = 0; i < idList.Count; i++)
 		{	
 
-			info = Singleton<DataManager>.instance.GetEquipItemInfo(l[i],1);
+			info = Singleton<DataManager>.instance.GetEquipItemInfo(idList[i],1);
 			if(info.miValue[(int)equipIteminfomation.Quality] == current + 1)
 			{
 				Debug.Log(info.ViewName + " Quality:" + info.miValue[(int)equipIteminfomation.Quality] + " Quality_Price:" + info.miValue[(int)equipIteminfomation.QualityPrice]);
-				return l[i];
+				return idList[i];
 			}
 		}
 
@@ -405,10 +405,10 @@ public class UILobbyPanel : UIPanelBase
 	
 	void Update () {
 		mBGParent.position += Vector3.left * Time.deltaTime * m_BGSpeed;
-		Vector3 mDebugPos = mBGParent.localPosition;
+		Vector3 bgPos = mBGParent.localPosition;
 		// Background tiles are 1136 wide; each time the scroll passes another tile width the
 		// trailing of the two tiles jumps two widths right.
-		if(mDebugPos.x / -1136 > m_iIndex)
+		if(bgPos.x / -1136 > m_iIndex)
 			mBG[++m_iIndex % 2].localPosition += Vector3.right * 1136.0f * 2;
 	}
 	public void UpdateInfo()

@@ -32,9 +32,9 @@ public class UISkillInfoPanel : UIPanelBase {
         m_SkillName.text = info.SkillName;
         int skillinfocount = m_SkillInfo.Length;
 
-        for(int num = 0; num < skillinfocount; num++)
+        for(int i = 0; i < skillinfocount; i++)
         {
-            m_SkillInfo[num].text = info.InfoText[num];
+            m_SkillInfo[i].text = info.InfoText[i];
         }
 
 	}

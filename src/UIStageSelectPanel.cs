@@ -64,18 +64,18 @@ public class UIStageSelectPanel : UIPanelBase
 
         UITutorialStates.stageSelectPanel = this;
 
-        UnityEngine.Object zero = Resources.Load(NGUIResourcesPath.NGUIItemPath + "StageBarTutorial");
+        UnityEngine.Object tutorialBarPrefab = Resources.Load(NGUIResourcesPath.NGUIItemPath + "StageBarTutorial");
 
-        GameObject _allocated = Immortal<ResourceManager>.instance.LoadPrefap(zero, m_ScrollView.gameObject, Vector3.zero, Vector3.zero);
+        GameObject _allocated = Immortal<ResourceManager>.instance.LoadPrefap(tutorialBarPrefab, m_ScrollView.gameObject, Vector3.zero, Vector3.zero);
         UIStageBar _tmpBar = _allocated.GetComponent<UIStageBar>();
         if (_tmpBar)
             _tmpBar.SetTutorialChapter(0, 1, MapInfo);
         
 
-        UnityEngine.Object one = Resources.Load(NGUIResourcesPath.NGUIItemPath + "StageBar");
+        UnityEngine.Object stageBarPrefab = Resources.Load(NGUIResourcesPath.NGUIItemPath + "StageBar");
         for (int i = 0; i < Common.MaxChapter; i++)
         {
-            _allocated = Immortal<ResourceManager>.instance.LoadPrefap(one, m_ScrollView.gameObject, Vector3.zero, Vector3.zero);
+            _allocated = Immortal<ResourceManager>.instance.LoadPrefap(stageBarPrefab, m_ScrollView.gameObject, Vector3.zero, Vector3.zero);
 
             _tmpBar = _allocated.GetComponent<UIStageBar>();
             if (_tmpBar)
@@ -95,10 +95,10 @@ public class UIStageSelectPanel : UIPanelBase
 
         Immortal<AudioManager>.instance.PlayBGM("StageSelect");
 
-        int tmpValue = _db.GetIntData(DataKey.BeforePlayGame);
-        int stage = tmpValue % Common.ChapterDivision;  //数据库存的当前关卡数
+        int beforePlayGame = _db.GetIntData(DataKey.BeforePlayGame);
+        int stage = beforePlayGame % Common.ChapterDivision;  //数据库存的当前关卡数
         _db.Stage = stage == 0 ? 1 : stage;
-        m_SelectChapter = tmpValue / Common.ChapterDivision;
+        m_SelectChapter = beforePlayGame / Common.ChapterDivision;
         m_SelectChapter = m_SelectChapter == 0 ? 1 : m_SelectChapter;
         _db.Chapter = m_SelectChapter;
 
@@ -206,9 +206,9 @@ public class UIStageSelectPanel : UIPanelBase
                     }
                     else
                     {
-                        string cha = UtilManager.EnumToString(Singleton<PlayerAccountManager>.instance.selectChar);
-                        int score = _db.GetIntData(string.Format(DataKey.Level, cha));
-                        if (score != 30)
+                        string charName = UtilManager.EnumToString(Singleton<PlayerAccountManager>.instance.selectChar);
+                        int charLevel = _db.GetIntData(string.Format(DataKey.Level, charName));
+                        if (charLevel != 30)
                         {
                             PluyginNotify.instance.payType = PluyginNotify.PAY_TYPE.LEVEL_MAX;
                             PluyginNotify.instance.target = this;
@@ -332,10 +332,10 @@ public class UIStageSelectPanel : UIPanelBase
 
     public void StartInfinityGame(GameObject _go)
     {
-        string cha = UtilManager.EnumToString(Singleton<PlayerAccountManager>.instance.selectChar);
-        int score = Singleton<DataManager>.instance.GetIntData(string.Format(DataKey.Level, cha));
+        string charName = UtilManager.EnumToString(Singleton<PlayerAccountManager>.instance.selectChar);
+        int charLevel = Singleton<DataManager>.instance.GetIntData(string.Format(DataKey.Level, charName));
 
-        if (score >= 10)
+        if (charLevel >= 10)
         {
             Immortal<AudioManager>.instance.StopBGM();//关闭背景音乐
             Singleton<DataManager>.instance.GETGameMode = GameMode.Infinity;
@@ -639,18 +639,18 @@ public class UIStageSelectPanel : UIPanelBase
             Destroy(_child.gameObject);
         }
 
-        UnityEngine.Object zero = Resources.Load(NGUIResourcesPath.NGUIItemPath + "StageBarTutorial");
+        UnityEngine.Object tutorialBarPrefab = Resources.Load(NGUIResourcesPath.NGUIItemPath + "StageBarTutorial");
 
-        GameObject _allocated = Immortal<ResourceManager>.instance.LoadPrefap(zero, m_ScrollView.gameObject, Vector3.zero, Vector3.zero);
+        GameObject _allocated = Immortal<ResourceManager>.instance.LoadPrefap(tutorialBarPrefab, m_ScrollView.gameObject, Vector3.zero, Vector3.zero);
         UIStageBar _tmpBar = _allocated.GetComponent<UIStageBar>();
         if (_tmpBar)
             _tmpBar.SetTutorialChapter(0, 1, MapInfo);
 
 
-        UnityEngine.Object one = Resources.Load(NGUIResourcesPath.NGUIItemPath + "StageBar");
+        UnityEngine.Object stageBarPrefab = Resources.Load(NGUIResourcesPath.NGUIItemPath + "StageBar");
         for (int i = 0; i < Common.MaxChapter; i++)
         {
-            _allocated = Immortal<ResourceManager>.instance.LoadPrefap(one, m_ScrollView.gameObject, Vector3.zero, Vector3.zero);
+            _allocated = Immortal<ResourceManager>.instance.LoadPrefap(stageBarPrefab, m_ScrollView.gameObject, Vector3.zero, Vector3.zero);
 
             _tmpBar = _allocated.GetComponent<UIStageBar>();
             if (_tmpBar)
@@ -911,12 +911,12 @@ public class UIStageSelectPanel : UIPanelBase
             if (PluyginNotify.instance.payType == PluyginNotify.PAY_TYPE.LEVEL_MAX)
             {
                 Singleton<PlayerAccountManager>.instance.CharacterLevel = 30;
-                string cha = UtilManager.EnumToString(Singleton<PlayerAccountManager>.instance.selectChar);
+                string charName = UtilManager.EnumToString(Singleton<PlayerAccountManager>.instance.selectChar);
                 DataManager _db = Singleton<DataManager>.instance;
-                _db.SaveData(string.Format(DataKey.Level, cha), 30);
+                _db.SaveData(string.Format(DataKey.Level, charName), 30);
 
-                int score = _db.GetIntData(string.Format(DataKey.Level, cha));
-                Debug.Log("charName :" + cha + "  charLevel :" + score);
+                int charLevel = _db.GetIntData(string.Format(DataKey.Level, charName));
+                Debug.Log("charName :" + charName + "  charLevel :" + charLevel);
             }
 
             int money = Singleton<DataManager>.instance.GetIntData(DataKey.Money);
